@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Sorts longest clip first; every AudioSource needs a clip.
+/// </summary>
+public class GAudioSourceComparered : IComparer<AudioSource>
+{
+    public int Compare(AudioSource kSrc1, AudioSource kSrc2)
+    {
+        float fLength = kSrc1.clip.length;
+
+        return kSrc2.clip.length.CompareTo(fLength);
+
+    }
+}

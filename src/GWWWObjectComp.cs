@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GWWWObjectComp : GBaseWWWObjectComp
+{
+	void Awake()
+	{
+		DontDestroyOnLoad(transform.gameObject);
+	}
+}
