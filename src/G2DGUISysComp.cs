@@ -15,7 +15,7 @@ public class G2DGUISysComp : MonoBehaviour
 		eCursor_Max
 	}
 
-	public GGUIManager.stCursorNode		m_kCursorNode = null;
+	public GGUIManager.stCursorNode		m_kCursorNode;
 	public eCursorType					m_eCursorType = eCursorType.eCursor_None;
 	public Vector3						m_vPickPos = Vector3.zero;
 	

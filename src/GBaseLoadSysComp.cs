@@ -114,7 +114,7 @@ public class GBaseLoadSysComp : MonoBehaviour {
     
 
     //  로딩 시작.
-    public void StartLoadding(int iFrame,string kMapName,string strTexturePath)
+    public void StartLoadding(int iFrame,string kMapName,string strTexturePath = "")
     {
         // A request for the frame that is already loading is ignored, so repeated calls do not
         // start the fade again.

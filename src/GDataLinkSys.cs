@@ -18,6 +18,17 @@ public Texture[]			akItemIcon;
 public Texture[]			akGCoinIcon;
 public GameObject[]			akMusic;
 
+// akMusic 인덱스: 0, 1 are the music, 2 the click; the others used by number are left out.
+public enum GUISOUND
+{
+	eCheerSound = 3,
+	eNyang2 = 5,
+	eCrong = 6,
+	eGuide = 10,
+	eOpen = 12,
+	eSlice02 = 17,
+}
+
 
 //////////////////////////////////////////////////////////////////////////
 // 싱글톤 처리=================================================
@@ -68,4 +79,13 @@ public void SetSoundVolume(int iSel , float fVol)
 	akMusic[iSel].audio.volume = fVol;
 }
 
+}
+
+// GUI 사운드: akMusic 인덱스, passed to PlayGuiSound as they are.
+public class Sound_define
+{
+	public const int eGUISnd_DefaultCUE = 2;
+	public const int eGUISnd_ItemUseCue = 18;
+	public const int eGUISnd_DefaultSCROOL = 20;
+	public const int eGUISnd_BuyItemCUE = 22;
 }

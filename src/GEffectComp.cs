@@ -20,6 +20,6 @@ public void SetUnactive()
 public void GoResultFrame()
 {
 	// 결광 화면으로 이동 
-	GGame_App.ms_Inst.StartLoadding(GCommonDefine.eGAME_FRAME.eFrm_Result , "Result" , string.Empty);
+	GGame_App.ms_Inst.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Result , "Result" , string.Empty);
 }
 }

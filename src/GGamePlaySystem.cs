@@ -893,7 +893,7 @@ public class GGamePlaySystem
 
     private void GoResultFrame()
     {
-        GGame_App.ms_Inst.StartLoadding( (int)GGame_App.eGameFrame.eResult, "Result", string.Empty );
+        GGame_App.ms_Inst.StartLoadding( (int)GCommonDefine.eGAME_FRAME.eFrm_Result, "Result", string.Empty );
     }
 
     public void GenExpBlockCountToString( ref string strOut )

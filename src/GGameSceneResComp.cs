@@ -14,6 +14,19 @@ public GameObject[]			akLopeBlock;
 public GameObject[]			akPocketBlock;
 public GameObject[]			akScreenEffect;
 
+// akScreenEffect 인덱스 (0 is the game-over effect).
+public enum EFF_IMG
+{
+	eAddScore = 1,
+	eAddScoreCritical,
+	eAddCoinCritical,
+	eAddFreeItemCritical,
+	eCheer_LevelUp,
+	eCombo,
+	eCameraTremble_Big,
+	eCameraTremble_Small,
+}
+
 //////////////////////////////////////////////////////////////////////////
 // 싱글톤 처리=================================================
 static GGameSceneResComp ms_Instance = null;

@@ -134,7 +134,7 @@ public class GInfoStringBox
 	/// Text is drawn in m_strInfoRC, which this method leaves unchanged, so the rectangle from an
 	/// earlier call or a direct assignment is used.
 	/// </summary>
-	public void SetString(string kStr, float fDurationTime, bool bDrawPanel, GProcessTimeWorkSys.Callback_WorkFunc kFunc)
+	public void SetString(string kStr, float fDurationTime, bool bDrawPanel = true, GProcessTimeWorkSys.Callback_WorkFunc kFunc = null)
 	{
 		m_eRenderType	= eRenderType.eRender_Text;
 		m_bSetup		= true;

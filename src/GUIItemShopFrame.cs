@@ -103,11 +103,11 @@ public class GUIItemShopFrame : GBaseGUIFrame
             {//從關卡中，進入選單系統
                 m_kApp.m_kBitStatus.ClearBit(GBitOperator.eBitOP.BIT_01);
                 m_kApp.m_kMainMenuMusic.NowStopMusic();
-                m_kApp.StartLoadding(eSceneID.MainGame, "MainGame");
+                m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Game, "MainGame");
             }
             else
             {//大廳系統選單
-                m_kApp.StartLoadding(eSceneID.NormalScene, "MainMenu");
+                m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu");
             }
         }
 

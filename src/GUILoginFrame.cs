@@ -25,7 +25,7 @@ public class GUILoginFrame : GBaseGUIFrame
             // The connecting sprite is shown before loading starts so it stays visible while the
             // menu loads.
             GLoginSceneResComp.ms_Inst.m_kConnectinSpr.SetActive(true);
-            GGame_App.ms_Inst.StartLoadding(eSceneID.NormalScene, "MainMenu");
+            GGame_App.ms_Inst.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu");
         }
     }
 

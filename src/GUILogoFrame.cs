@@ -60,7 +60,7 @@ public class GUILogoFrame : GBaseGUIFrame
     /// </summary>
     void GoMainMenu()
     {
-        m_kApp.StartLoadding(eSceneID.Login, "Login");
+        m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Login, "Login");
     }
 
 

@@ -264,7 +264,7 @@ public class GUIMainGameFrame : GBaseGUIFrame
 			GDataLinkSys.ms_Inst.PlayGuiSound(2);
 			GGameModalboxSys.ms_Inst.CloseModalBox();
 			m_kApp.AllStopMusic();
-			m_kApp.StartLoadding(GGame_App.eFrameID.MainMenuFrame, "MainMenu");
+			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu");
 		}
 		GUILayout.Space(60);
 		

@@ -95,7 +95,7 @@ public class GUIMainMenuFrame : GBaseGUIFrame
 				// BIT_01 is set on both paths that enter play through the item shop, here and in
 				// Continue; the direct ItemShop button does not set it.
 				m_kApp.m_kBitStatus.SetBit(GBitOperator.eBitOP.BIT_01);
-				m_kApp.StartLoadding(GGame_App.eFrameID.ItemShopFrame, "ItemShop");
+				m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_ItemShop, "ItemShop");
 			}
 
 		}
@@ -105,21 +105,21 @@ public class GUIMainMenuFrame : GBaseGUIFrame
 		if( GUILayout.Button("Record", m_kMainMenuButStyle))
 		{
 			GDataLinkSys.ms_Inst.PlayGuiSound(2);
-			m_kApp.StartLoadding(GGame_App.eFrameID.RecordFrame, "Record");
+			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Record, "Record");
 		}
 		GUILayout.Space(20);
 
 		if( GUILayout.Button("ItemShop", m_kMainMenuButStyle))
 		{
 			GDataLinkSys.ms_Inst.PlayGuiSound(2);
-			m_kApp.StartLoadding(GGame_App.eFrameID.ItemShopFrame, "ItemShop");
+			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_ItemShop, "ItemShop");
 		}
 		GUILayout.Space(20);
 
 		if( GUILayout.Button("HowToPlay", m_kMainMenuButStyle))
 		{
 			GDataLinkSys.ms_Inst.PlayGuiSound(2);
-			m_kApp.StartLoadding(GGame_App.eFrameID.TotFrame, "Tot");
+			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Tutorial, "Tot");
 		}
 		GUILayout.Space(20);
 		
@@ -171,7 +171,7 @@ public class GUIMainMenuFrame : GBaseGUIFrame
 			GGamePlaySystem.ms_Inst.SetGameStartType(GGamePlaySystem.GameStartType.Continue);
 			GGameModalboxSys.ms_Inst.CloseModalBox();
 			m_kApp.m_kBitStatus.SetBit(GBitOperator.eBitOP.BIT_01);
-			m_kApp.StartLoadding(GGame_App.eFrameID.ItemShopFrame, "ItemShop");
+			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_ItemShop, "ItemShop");
 		}
 		
 		GUILayout.Space(50);

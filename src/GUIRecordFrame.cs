@@ -97,7 +97,7 @@ public class GUIRecordFrame : GBaseGUIFrame
 		if(GUI.Button(new Rect(360,103,80,60), string.Empty, m_kRebackButStyle))
 		{
 			GDataLinkSys.ms_Inst.PlayGuiSound(2);
-			m_kApp.StartLoadding(GGame_App.eFrameID.MainMenuFrame, "MainMenu");
+			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu");
 		}
 
 

@@ -116,7 +116,7 @@ public class GUIResultFrame : GBaseGUIFrame
 		if(GUI.Button(new Rect(360f, 103f, 80f, 60f), string.Empty, m_kRebackButStyle))
 		{
 			GDataLinkSys.ms_Inst.PlayGuiSound(2);
-			m_kApp.StartLoadding((int)GApplication.GAME_STATE.STATE_MAINMENU, "MainMenu", string.Empty);
+			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu", string.Empty);
 		}
 		GCommonValues.swsValue = string.Format("{0}", GPlayerLevelMgr.ms_Inst.m_iCurrentLevel);
 		// The shadow style is drawn first at the same rect so the main style lands on top of it.

@@ -68,6 +68,6 @@ public class GUITutorialFrame : GBaseGUIFrame
 	/// </summary>
 	private void GoMainMenu()
 	{
-		m_kApp.StartLoadding((int)GApplication.GAME_STATE.STATE_MAINMENU, "MainMenu", string.Empty);
+		m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu", string.Empty);
 	}
 }
