@@ -202,6 +202,7 @@ namespace UnityEngine
 					{
 						if (c is Animation) ((Animation)c).Advance(Time.deltaTime);
 						else if (c is AudioSource) ((AudioSource)c).Advance(Time.deltaTime);
+						else if (c is NavMeshAgent) ((NavMeshAgent)c).Advance(Time.deltaTime);
 					}
 			foreach (MonoBehaviour mb in Behaviours(true))
 				if (mb.m_bStarted && mb.enabled && !mb.m_bDestroyed && mb.gameObject.activeInHierarchy) Message(mb, "LateUpdate");
