@@ -630,6 +630,8 @@ public class GSaveGameData
         m_kwSaveDataNode.m_strKey       = eLocal_Lang_Type;
         m_kwSaveDataNode.m_strValue     = GLocalLangMgr.ms_Inst.ToString();
         m_kSaveSystem.SaveData(ref m_kwSaveDataNode);
+        // The language is read back from field 11 of the save string, so that is rewritten too.
+        SaveDateToCloud();
     }
 
     // 구입한 아이템의 Key 값을 생성 시킴. 

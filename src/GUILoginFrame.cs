@@ -9,6 +9,15 @@ public class GUILoginFrame : GBaseGUIFrame
 
     GUIStyle    m_kLoginButStyle = null;
 
+    public override void vInitialization(GBaseFrame kFrame)
+    {
+        m_bCreate = true;
+        m_kParentFrame = kFrame;
+
+        m_kApp = GGame_App.ms_Inst;
+        SetGUIDataInfo();
+    }
+
     public override void vRelease()
     {
         base.vRelease();

@@ -65,7 +65,11 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour
 	{
 		List<AnimationState> m_akState = new List<AnimationState>();
+		internal bool m_bLive;
 		public AnimationClip clip;
+
+		internal void Enable() { m_bLive = true; if (clip != null) Play(); }
+		internal void Disable() { m_bLive = false; Stop(); }
 		public WrapMode wrapMode;
 
 		public void AddClip(AnimationClip clip, string newName)

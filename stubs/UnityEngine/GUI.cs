@@ -1,6 +1,7 @@
 // Stand-in of the Unity 4 engine (not Unity): immediate-mode GUI. Nothing is drawn: each call is
 // recorded (kind, text, style, texture, rect where known) and numbered in call order, as Unity's
 // control ids; a click the host names makes that control return true once, at the next GUI pass.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -83,6 +84,13 @@ namespace UnityEngine
 
 		static string TextureName(Texture t) { return t == null ? null : t.name; }
 
+		/// <summary>A control given a null style throws, as Unity's does.</summary>
+		internal static bool Styled(string kind, string text, GUIStyle style, Rect? rc)
+		{
+			if (style == null) throw new NullReferenceException("GUIStyle is null: " + kind + " \"" + text + "\"");
+			return Record(kind, text, style, null, rc);
+		}
+
 		/// <summary>Records a control; true when it is the one clicked and may take the click.</summary>
 		internal static bool Record(string kind, string text, GUIStyle style, Texture tex, Rect? rc)
 		{
@@ -98,17 +106,17 @@ namespace UnityEngine
 		}
 
 		public static void Box(Rect position, string text) { Record("Box", text, null, null, position); }
-		public static void Box(Rect position, string text, GUIStyle style) { Record("Box", text, style, null, position); }
+		public static void Box(Rect position, string text, GUIStyle style) { Styled("Box", text, style, position); }
 		public static void Label(Rect position, string text) { Record("Label", text, null, null, position); }
-		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", text, style, null, position); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Record("Button", text, style, null, position); }
+		public static void Label(Rect position, string text, GUIStyle style) { Styled("Label", text, style, position); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Styled("Button", text, style, position); }
 		public static void DrawTexture(Rect position, Texture image) { Record("Texture", null, null, image, position); }
 
 		/// <summary>Runs the window function at once; while the window is drawn, only its controls
 		/// take clicks.</summary>
 		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
-			Record("Window", text, style, null, clientRect);
+			Styled("Window", text, style, clientRect);
 			ms_bModalCur = true;
 			ms_iWindow++;
 			try { func(id); }
@@ -135,8 +143,8 @@ namespace UnityEngine
 		}
 		public static void EndScrollView() { }
 		public static void Box(string text) { GUI.Record("Box", text, null, null, null); }
-		public static void Box(string text, GUIStyle style) { GUI.Record("Box", text, style, null, null); }
-		public static bool Button(string text, GUIStyle style) { return GUI.Record("Button", text, style, null, null); }
+		public static void Box(string text, GUIStyle style) { GUI.Styled("Box", text, style, null); }
+		public static bool Button(string text, GUIStyle style) { return GUI.Styled("Button", text, style, null); }
 	}
 
 	public static class Graphics

@@ -124,13 +124,18 @@ namespace UnityEngine
 			AwakeAll(go);
 		}
 
+		/// <summary>Awakes the active behaviours not awoken yet; an Animation that becomes active
+		/// plays its default clip (Unity's "play automatically").</summary>
 		static void AwakeAll(GameObject root)
 		{
 			ForHierarchy(root, g =>
 			{
 				if (!g.activeInHierarchy) return;
 				foreach (Component c in g.m_akComp.ToArray())
+				{
 					if (c is MonoBehaviour && !c.m_bDestroyed) Awake((MonoBehaviour)c);
+					else if (c is Animation && !((Animation)c).m_bLive) ((Animation)c).Enable();
+				}
 			});
 		}
 
@@ -141,6 +146,7 @@ namespace UnityEngine
 			{
 				foreach (Component c in g.m_akComp.ToArray())
 					if (c is MonoBehaviour && ((MonoBehaviour)c).m_bAwoken) Message((MonoBehaviour)c, "OnDisable");
+					else if (c is Animation) ((Animation)c).Disable();
 			});
 			ms_akRoutine.RemoveAll(r => r.m_kOwner.gameObject.transform.root == go.transform.root && !r.m_kOwner.gameObject.activeInHierarchy);
 		}
