@@ -96,9 +96,10 @@ namespace BubbleGumHost
 			Anim(eff, Clip("HitEffect_ani", 0.5f, WrapMode.Once));
 			kLink.akEffect = new[] { eff };
 
-			// One block prefab a block type; the die clip hands the block back to its pool.
-			kLink.akCrowdBlock = new GameObject[10];
-			for (int i = 0; i < 10; ++i)
+			// One block prefab a block type (eType_PlayA to eType_Unknow, which GenBlock also draws);
+			// the die clip hands the block back to its pool.
+			kLink.akCrowdBlock = new GameObject[11];
+			for (int i = 0; i < 11; ++i)
 			{
 				GameObject blk = Host.MakePrefab(SpriteObj("Block_" + (GBlockManager.eBlockType)i, null));
 				blk.AddComponent<GCrowdNodeComp>();
@@ -165,8 +166,8 @@ namespace BubbleGumHost
 			kRes.akExtraBlock = new GameObject[0];
 			kRes.akLopeHeadBlock = new[] { Host.MakePrefab(SpriteObj("LopeHead", null)) };
 			kRes.akLopeBlock = new[] { Host.MakePrefab(SpriteObj("LopeLine", null)) };
-			kRes.akPocketBlock = new GameObject[10];
-			for (int i = 0; i < 10; ++i) kRes.akPocketBlock[i] = SpriteObj("Pocket_" + (GBlockManager.eBlockType)i, res, false);
+			kRes.akPocketBlock = new GameObject[11];
+			for (int i = 0; i < 11; ++i) kRes.akPocketBlock[i] = SpriteObj("Pocket_" + (GBlockManager.eBlockType)i, res, false);
 			kRes.akScreenEffect = new[] {
 				Effect("GameOverEffect", res, "GoResultFrame", 2f),
 				NumberEffect("AddScoreEffect", res),
