@@ -72,6 +72,9 @@ namespace UnityEngine
 			if (m.GetParameters().Length == 1)
 			{
 				Type pt = m.GetParameters()[0].ParameterType;
+				AnimationEvent e = arg as AnimationEvent;
+				if (e != null && pt != typeof(AnimationEvent))
+					arg = pt == typeof(string) ? e.stringParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(int) ? (object)e.intParameter : e.objectReferenceParameter;
 				args = new object[] { arg == null || pt.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, pt) };
 			}
 			try { result = m.Invoke(mb, args); }
