@@ -31,7 +31,7 @@ namespace UnityEngine
 		{
 			List<GameObject> a = new List<GameObject>();
 			foreach (GameObject go in ms_akScene)
-				if (!go.m_bDestroyed && !go.m_bAsset) a.Add(go);
+				if (InScene(go)) a.Add(go);
 			return a;
 		}
 
