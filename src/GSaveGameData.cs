@@ -156,6 +156,8 @@ public class GSaveGameData
         {
             m_bNewInstall = true;
             m_kSaveSystem.SaveData(ref m_kwSaveDataNode);
+            // The header just written is Version 2.0; a cloud string loaded in this run reads so.
+            m_fStoreFileVersion = eVersion;
 
             InitGameInfo();
             InitEquipItemSlot();
@@ -837,7 +839,7 @@ public class GSaveGameData
             if (m_kwBuyItemNode.m_IsExpiration)
             {
                 // 제거 
-                GInventory.ms_Inst.ReleaseEquipmentItem(m_kwBuyItemNode.m_iSlot, true);
+                ReleaseEquipmentItem(iIdx);
             }
             else
             {

@@ -329,8 +329,8 @@ public class GUIItemShopFrame : GBaseGUIFrame
                 GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_ItemUseCue);
                 m_kCurFrame.m_bUpdateData = true;
 
-                // Expired takes priority: the item is neither released nor equipped, only its key
-                // is queued in m_kwArrayList.
+                // Expired takes priority: the item is neither released nor equipped, its key is
+                // queued in m_kwArrayList and the item deleted once the list is drawn.
                 if (m_kwBuyItemNode.m_IsExpiration)
                 {//過期失效
                     GInfoStringBox.ms_Inst.SetString(GLocalLangMgr.ms_Inst.GetGameString(0), 2.0f, true);
@@ -367,6 +367,14 @@ public class GUIItemShopFrame : GBaseGUIFrame
         //-----------
         GUILayout.EndScrollView();
         GUILayout.EndArea();
+
+        // DeleteBuyItem rebuilds the sorted list, so it runs here, after the loop over it.
+        foreach (string strKey in m_kwArrayList)
+        {
+            GSaveGameData.ms_Inst.DeleteBuyItem(strKey);
+            GSaveGameData.ms_Inst.SaveDateToCloud();
+        }
+        m_kwArrayList.Clear();
 
         //----------------------------
         GCommonValues.swsValue = string.Format("{0:d} / {1:d}", GSaveGameData.ms_Inst.m_kBuyItemList.Count, 10);
