@@ -155,6 +155,7 @@ public class GSaveGameData
         if (!m_kSaveSystem.IsHaskey(m_kwSaveDataNode.m_strKey))
         {
             m_bNewInstall = true;
+            m_fStoreFileVersion = eVersion;
             m_kSaveSystem.SaveData(ref m_kwSaveDataNode);
 
             InitGameInfo();
@@ -180,12 +181,7 @@ public class GSaveGameData
                 InitGameInfo();
                 InitEquipItemSlot();
 
-                if (!LoadLocalSaveData())
-                {
-                    m_kSaveSystem.SaveData(ref m_kwSaveDataNode);
-                    SaveDateToCloud();
-                }
-                else if(m_fStoreFileVersion < eVersion)
+                if (!LoadLocalSaveData() || m_fStoreFileVersion < eVersion)
                 {
                     m_kwSaveDataNode.m_eValueType = GSaveDataSystem.eValueType.eValue_String;
                     m_kwSaveDataNode.m_strKey = eKey_Header_Sector;
