@@ -155,7 +155,6 @@ public class GSaveGameData
         if (!m_kSaveSystem.IsHaskey(m_kwSaveDataNode.m_strKey))
         {
             m_bNewInstall = true;
-            m_fStoreFileVersion = eVersion;
             m_kSaveSystem.SaveData(ref m_kwSaveDataNode);
             // The header just written is Version 2.0; a cloud string loaded in this run reads so.
             m_fStoreFileVersion = eVersion;
