@@ -1,5 +1,6 @@
 // Stand-in of the Unity 4 engine (not Unity): rendering, physics, navigation and asset types held as
-// plain state. No renderer, no physics engine: a ray finds no hit; the camera maths are computed.
+// plain state. No renderer, no physics engine: a ray hits only a collider given a box (m_kSize), which
+// none of the host's colliders has; the camera maths are computed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -173,6 +174,41 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
+		/// <summary>An axis-aligned box of this size around the transform's position, scaled by it;
+		/// a collider of size zero is never hit.</summary>
+		internal Vector3 m_kSize;
+
+		/// <summary>Where the ray enters the box within the distance; a ray that starts inside the
+		/// box does not hit it, as in Unity.</summary>
+		internal bool Raycast(Ray ray, float distance, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			if (m_kSize == Vector3.zero) return false;
+			Vector3 h = Vector3.Scale(m_kSize, transform.lossyScale) * 0.5f, o = ray.origin - transform.position, d = ray.direction;
+			float[] ao = { o.x, o.y, o.z }, ad = { d.x, d.y, d.z }, ah = { Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z) };
+			float tIn = float.NegativeInfinity, tOut = float.PositiveInfinity;
+			int iAxis = -1;
+			for (int i = 0; i < 3; ++i)
+			{
+				if (ad[i] == 0f) { if (Math.Abs(ao[i]) > ah[i]) return false; continue; }
+				float t1 = (-ah[i] - ao[i]) / ad[i], t2 = (ah[i] - ao[i]) / ad[i];
+				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+				if (t1 > tIn) { tIn = t1; iAxis = i; }
+				tOut = Math.Min(tOut, t2);
+			}
+			if (iAxis < 0 || tIn < 0f || tIn > tOut || tIn > distance) return false;
+			float s = -Math.Sign(ad[iAxis]);
+			hit.normal = new Vector3(iAxis == 0 ? s : 0f, iAxis == 1 ? s : 0f, iAxis == 2 ? s : 0f);
+			hit.point = ray.GetPoint(tIn);
+			hit.distance = tIn;
+			hit.collider = this;
+			return true;
+		}
+
+		internal override void CopyTo(Component copy, Func<object, object> map)
+		{
+			((Collider)copy).isTrigger = isTrigger; ((Collider)copy).m_kSize = m_kSize;
+		}
 	}
 	public class Collider2D : Component { }
 
@@ -190,15 +226,26 @@ namespace UnityEngine
 		}
 		internal override void CopyTo(Component copy, Func<object, object> map)
 		{
+			base.CopyTo(copy, map);
 			CharacterController c = (CharacterController)copy;
 			c.center = center; c.radius = radius;
 		}
 	}
 
-	/// <summary>No physics engine: rays and points find nothing.</summary>
+	/// <summary>No physics engine: a ray finds the active colliders whose box it enters; points
+	/// find nothing.</summary>
 	public static class Physics
 	{
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
+		public static RaycastHit[] RaycastAll(Ray ray, float distance)
+		{
+			List<RaycastHit> akHit = new List<RaycastHit>();
+			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
+			{
+				RaycastHit hit;
+				if (c.Raycast(ray, distance, out hit)) akHit.Add(hit);
+			}
+			return akHit.ToArray();
+		}
 	}
 
 	public static class Physics2D
