@@ -190,7 +190,7 @@ public class GInput
 		kOutDir.x	= kJoystickPos.x;
 		kOutDir.y	= 0;
 		kOutDir.z	= kJoystickPos.y;
-		kOutDir		= ms_fRotateJoystic * kOutDir;
+		kOutDir		= Quaternion.Euler(0.0f, ms_fJoysticRot_Y, 0.0f) * kOutDir;
 		//카메라 좌표계에 맞추기 위한 부분 끝.
 	}
 }

@@ -94,6 +94,7 @@ public class GResourceManager
         else
         {//있다면...
             Debug.Log("-----> Clone Resource!!:   " + Time.time);
+            kObj.SetActive(true);
         }
 
         return kObj;
