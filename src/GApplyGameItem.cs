@@ -65,8 +65,8 @@ public class GApplyGameItem
 
     public void ApplyItem(GSaveGameData.GBuyItemNode kItemNode)
     { 
-        // CheckItemCount already spends one use and saves to the cloud, so when it returns true
-        // the item is consumed even if the ID matches no case below.
+        // CheckItemCount already spends one use, so when it returns true the item is consumed
+        // (and saved below) even if the ID matches no case below.
         if(!CheckItemCount(kItemNode))
             return;
 
@@ -110,10 +110,11 @@ public class GApplyGameItem
             break;
         }
 
-        // Rebuilds the save string after the count change so the stored record holds the
-        // decremented count.
+        // Rebuilds the save string after the count change, then saves, so the stored record holds
+        // the decremented count.
         kItemNode.m_strSaveData = GSaveGameData.ms_Inst.GenBuyItemDataString(
             kItemNode, false);
+        GSaveGameData.ms_Inst.SaveDateToCloud();
 
     }
 
@@ -140,8 +141,6 @@ public class GApplyGameItem
         
             
 
-        // Saves on every successful use, including when the item was just deleted.
-        GSaveGameData.ms_Inst.SaveDateToCloud();
         return true;
     }
 }
