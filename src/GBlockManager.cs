@@ -481,6 +481,7 @@ public class GBlockManager
 
         m_iDangerLevel  = 0;
         m_iOutsideDangerLevel = 0;
+        m_fDangerKeepTime = eMaxDangerKeepTime;
 
         AllClearBlockMatrix();
 
@@ -506,6 +507,7 @@ public class GBlockManager
 
         m_akGameCommand.Clear();
         m_akBlockStatucRC.Clear();
+        m_akFinallyDownBlock.Clear();
 
         m_fpCallbackCalScore = null;
         m_fpCallbackProcCritical = null;
@@ -1199,6 +1201,12 @@ public class GBlockManager
                     m_kwBlock.m_iCurrentCol = kGameCommand.m_iWorkColumn;
                     // Negative rows keep these blocks above the grid; they never fall into place.
                     m_kwBlock.m_iCurrentRow = -1 * (iCnt+1);
+
+                    // Hidden since the catch; shown there, the model plays its die clip, whose
+                    // end returns it to the pool.
+                    GameObject kModel = GCrowdSystem.ms_Inst.GetCrowdModel(ref m_kwBlock.m_kCrow, false);
+                    kModel.transform.position = new Vector3(kGameCommand.m_iWorkColumn * eBlockSize, eBlockOrgY - (m_kwBlock.m_iCurrentRow * eBlockSize), 0f);
+                    kModel.SetActive(true);
 
                     m_akFreeupBlock.Add(m_kwBlock);
                 }
