@@ -206,19 +206,19 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public float time;
+		float m_fTime;
 		public bool isPlaying { get; private set; }
 
-		public void Play() { if (clip != null) { isPlaying = true; time = 0f; } }
-		public void Stop() { isPlaying = false; time = 0f; }
+		public void Play() { if (clip != null) { isPlaying = true; m_fTime = 0f; } }
+		public void Stop() { isPlaying = false; m_fTime = 0f; }
 
 		internal void Advance(float dt)
 		{
 			if (!isPlaying) return;
-			time += dt;
-			if (time >= clip.length)
+			m_fTime += dt;
+			if (m_fTime >= clip.length)
 			{
-				if (loop && clip.length > 0f) time %= clip.length;
+				if (loop && clip.length > 0f) m_fTime %= clip.length;
 				else Stop();
 			}
 		}
@@ -233,9 +233,9 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		public float startLifetime = 5f;
-		public bool isPlaying { get; private set; }
-		public void Play(bool withChildren) { isPlaying = true; }
-		public void Stop(bool withChildren) { isPlaying = false; }
+		internal bool m_bPlaying;
+		public void Play(bool withChildren) { m_bPlaying = true; }
+		public void Stop(bool withChildren) { m_bPlaying = false; }
 		internal override void CopyTo(Component copy, Func<object, object> map) { ((ParticleSystem)copy).startLifetime = startLifetime; }
 	}
 }

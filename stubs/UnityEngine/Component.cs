@@ -53,6 +53,5 @@ namespace UnityEngine
 
 		/// <summary>Runs the routine at once up to its first yield, then once a frame.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Runtime.StopCoroutines(this); }
 	}
 }

@@ -27,10 +27,10 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return Runtime.Instantiate(original, null); }
+		public static Object Instantiate(Object original) { return Runtime.Instantiate(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object kCopy = Runtime.Instantiate(original, null);
+			Object kCopy = Runtime.Instantiate(original);
 			Transform t = kCopy is GameObject ? ((GameObject)kCopy).transform : (kCopy is Component ? ((Component)kCopy).transform : null);
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return kCopy;
@@ -60,12 +60,6 @@ namespace UnityEngine
 			Array a = Array.CreateInstance(type, akFound.Count);
 			for (int i = 0; i < akFound.Count; ++i) a.SetValue(akFound[i], i);
 			return (Object[])a;
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] a = FindObjectsOfType(type);
-			return a.Length > 0 ? a[0] : null;
 		}
 	}
 

@@ -11,7 +11,6 @@ namespace UnityEngine
 		static float ms_fTimeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static int frameCount { get { return Runtime.ms_iFrame; } }
 		public static float timeScale { get { return ms_fTimeScale; } set { ms_fTimeScale = value; } }
 		internal static void Advance() { deltaTime = Host.FrameStep * ms_fTimeScale; time += deltaTime; }
 		internal static void Reset() { deltaTime = 0; time = 0; ms_fTimeScale = 1f; }
@@ -20,7 +19,6 @@ namespace UnityEngine
 	public sealed class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public static class Application
@@ -48,7 +46,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Output.WriteLine(message); }
-		public static void LogWarning(object message) { Host.Output.WriteLine(message); }
 		public static void LogError(object message) { Host.Output.WriteLine(message); }
 		public static void LogException(Exception e) { Host.Output.WriteLine(e); }
 	}

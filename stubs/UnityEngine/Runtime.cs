@@ -163,8 +163,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) { ms_akRoutine.RemoveAll(r => r.m_kOwner == owner); }
-
 		static void Advance(Coroutine co)
 		{
 			co.m_iFrame = ms_iFrame;
@@ -303,12 +301,12 @@ namespace UnityEngine
 		}
 
 		//--------------------------------------------------------------- instantiate
-		internal static Object Instantiate(Object original, Transform parent)
+		internal static Object Instantiate(Object original)
 		{
 			if (original is Component)
 			{
 				Component c = (Component)original;
-				GameObject copy = (GameObject)Instantiate(c.gameObject, parent);
+				GameObject copy = (GameObject)Instantiate(c.gameObject);
 				return copy.m_akComp[c.gameObject.m_akComp.IndexOf(c)];
 			}
 			if (!(original is GameObject))

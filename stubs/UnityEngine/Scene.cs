@@ -115,7 +115,6 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
 		public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
 
 		/// <summary>The first active camera tagged "MainCamera".</summary>
@@ -150,7 +149,7 @@ namespace UnityEngine
 		internal override void CopyTo(Component copy, Func<object, object> map)
 		{
 			Camera c = (Camera)copy;
-			c.fieldOfView = fieldOfView; c.nearClipPlane = nearClipPlane;
+			c.fieldOfView = fieldOfView;
 		}
 	}
 
@@ -307,7 +306,6 @@ namespace UnityEngine
 	/// <summary>Reads file:// URLs and plain paths; any other URL ends with error set.</summary>
 	public sealed class WWW
 	{
-		public string url { get; private set; }
 		public bool isDone { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
@@ -315,7 +313,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? Uri.UnescapeDataString(url.Substring(7)) : (url.Contains("://") ? null : url);
 			try
 			{

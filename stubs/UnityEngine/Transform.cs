@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_kLocalPos; } set { m_kLocalPos = value; } }
 		public Quaternion localRotation { get { return m_kLocalRot; } set { m_kLocalRot = value; } }
 		public Vector3 localScale { get { return m_kLocalScale; } set { m_kLocalScale = value; } }
-		public Vector3 localEulerAngles { get { return m_kLocalRot.eulerAngles; } set { m_kLocalRot = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale
 		{
@@ -34,7 +33,6 @@ namespace UnityEngine
 			set { m_kLocalRot = m_kParent == null ? value : Quaternion.Inverse(m_kParent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
