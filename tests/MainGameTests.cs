@@ -252,6 +252,7 @@ public class MainGameTests
 		Player p = Play();
 		Assert.Contains("[java] ProcessReback(1)", p.Run("key Escape"));
 		Assert.Equal(0f, Time.timeScale);
+		Assert.False(GGamePlaySystem.ms_Inst.m_kPlayDateTime.IsRunning);
 		p.Run("send GameApp ProcessRebackWork 1", "wait 2");
 		Assert.Equal(GCommonDefine.eGAME_FRAME.eFrm_MainMenu, GGame_App.ms_Inst.m_eCurrentFrame);
 		Assert.Equal(1f, Time.timeScale);

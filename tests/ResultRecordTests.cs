@@ -174,18 +174,6 @@ public class ResultRecordTests
 	}
 
 	[Fact]
-	public void BackKeyInPlayStopsTimeAndJavasAnswerGoesToTheMenuWithTimeRunning()
-	{
-		Player p = Trips.ToGame(Game.NewData());
-		Assert.Contains("[java] ProcessReback(1)", p.Run("key Escape"));
-		Assert.Equal(0f, Time.timeScale);
-		Assert.False(GGamePlaySystem.ms_Inst.m_kPlayDateTime.IsRunning);
-		p.Run("send GameApp ProcessRebackWork 1", "wait 2");
-		Assert.Equal(Frm.eFrm_MainMenu, GGame_App.ms_Inst.m_eCurrentFrame);
-		Assert.Equal(1f, Time.timeScale);
-	}
-
-	[Fact]
 	public void BackKeyInPlayAsksNothingWhileThePauseBoxIsOpen()
 	{
 		Player p = Trips.ToGame(Game.NewData());
