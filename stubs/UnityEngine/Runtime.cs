@@ -234,10 +234,7 @@ namespace UnityEngine
 			foreach (GameObject go in SceneObjects())
 				if (go.transform.m_kParent == null && !go.m_bDontDestroy) DestroyNow(go);
 			Application.ms_strLoadedLevel = name;
-			ms_bBuilding = true;
-			try { if (Host.LevelBuilder != null) Host.LevelBuilder(name); }
-			finally { ms_bBuilding = false; }
-			AwakeScene();
+			Host.Build(() => { if (Host.LevelBuilder != null) Host.LevelBuilder(name); });
 			int index = Host.LevelNames.IndexOf(name);
 			if (ms_kPendingAsync != null) { ms_kPendingAsync.isDone = true; ms_kPendingAsync = null; }
 			foreach (MonoBehaviour mb in Behaviours(true)) Message(mb, "OnLevelWasLoaded", index);
