@@ -13,7 +13,7 @@ namespace UnityEngine
 		static List<GameObject> ms_akScene = new List<GameObject>();
 		static List<KeyValuePair<Object, float>> ms_akToDestroy = new List<KeyValuePair<Object, float>>();
 		static List<Coroutine> ms_akRoutine = new List<Coroutine>();
-		static Dictionary<string, MethodInfo> ms_kMethods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> ms_kMethods = new Dictionary<(Type, string), MethodInfo>();
 		internal static bool ms_bBuilding;
 		internal static string ms_strPendingLevel;
 		internal static AsyncOperation ms_kPendingAsync;
@@ -53,7 +53,7 @@ namespace UnityEngine
 		/// included.</summary>
 		static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
+			(Type, string) key = (type, name);
 			MethodInfo m;
 			if (ms_kMethods.TryGetValue(key, out m)) return m;
 			for (Type t = type; t != null && m == null; t = t.BaseType)
@@ -69,9 +69,10 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(mb.GetType(), name);
 			if (m == null) return false;
 			object[] args = null;
-			if (m.GetParameters().Length == 1)
+			ParameterInfo[] ap = m.GetParameters();
+			if (ap.Length == 1)
 			{
-				Type pt = m.GetParameters()[0].ParameterType;
+				Type pt = ap[0].ParameterType;
 				AnimationEvent e = arg as AnimationEvent;
 				if (e != null && pt != typeof(AnimationEvent))
 					arg = pt == typeof(string) ? e.stringParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(int) ? (object)e.intParameter : e.objectReferenceParameter;
