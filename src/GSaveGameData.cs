@@ -188,6 +188,7 @@ public class GSaveGameData
                     m_kwSaveDataNode.m_strKey = eKey_Header_Sector;
                     m_kwSaveDataNode.m_strValue = eValue_Header_Sector;
                     m_kSaveSystem.SaveData(ref m_kwSaveDataNode);
+                    m_fStoreFileVersion = eVersion;
                     SaveDateToCloud();
                 }
                 LoadPurchaseSaveData();

@@ -95,6 +95,11 @@ public class SaveDataTests
 		AssertRecords(7, 12345, 5000);
 		Assert.Equal(new[] { "BuyItem_0" }, Owned());
 		Assert.Contains("Button \"Eng\"", p.Run("screen"));
+
+		// Java's string in the 2.0 layout, in the run that upgrades: field 11 is the language.
+		p = Trips.MenuWithSave(OldStore("Version 1.0", Trips.Save.Replace("#Kor", "")));
+		Assert.Contains("Button \"Kor\"", p.Run("screen"));
+		Assert.Equal(new[] { "BuyItem_0" }, Owned());
 	}
 
 	[Fact]
