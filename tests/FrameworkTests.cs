@@ -75,7 +75,7 @@ static class Fw
 	{
 		GameObject go = new GameObject(strName);
 		go.transform.position = kPos;
-		go.AddComponent<Collider>().m_kSize = kSize;
+		Host.SetColliderBox(go.AddComponent<Collider>(), kSize);
 		return go;
 	}
 
@@ -368,7 +368,7 @@ public class FrameworkTests
 		Host.Reset();
 		GResourceManager.sCreateInstance();
 		GResourceManager kRes = GResourceManager.ms_Inst;
-		Resources.ms_kAssets["Chars/Hero"] = Host.MakePrefab(new GameObject("Hero"));
+		Host.AddResource("Chars/Hero", Host.MakePrefab(new GameObject("Hero")));
 		try
 		{
 			GameObject a = kRes.CreateObject("Chars/", "Hero"), b = kRes.CreateObject("Chars/", "Hero");
@@ -381,7 +381,7 @@ public class FrameworkTests
 			Assert.NotSame(t1, t2);
 			Assert.True(t1.activeSelf && t2.activeSelf);
 		}
-		finally { Resources.ms_kAssets.Remove("Chars/Hero"); GResourceManager.sRelease(); }
+		finally { GResourceManager.sRelease(); }
 	}
 
 	[Fact]

@@ -25,6 +25,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Runtime.Reset();
+			Resources.ms_kAssets.Clear();
 			Time.Reset();
 			PlayerPrefs.Reset();
 			GUI.Reset();
@@ -46,6 +47,12 @@ namespace UnityEngine
 
 		/// <summary>Takes an object out of the scene: a prefab, which only Instantiate brings in.</summary>
 		public static GameObject MakePrefab(GameObject go) { go.m_bAsset = true; return go; }
+
+		/// <summary>Gives a collider the box size a scene's BoxCollider holds; a ray hits only such a box.</summary>
+		public static void SetColliderBox(Collider collider, Vector3 size) { collider.m_kSize = size; }
+
+		/// <summary>Puts an asset under a path of a Resources folder, where Resources.Load finds it.</summary>
+		public static void AddResource(string path, Object asset) { Resources.ms_kAssets[path] = asset; }
 
 		/// <summary>Runs one frame: Start, Update, coroutines, animation, LateUpdate, OnGUI, then
 		/// destroys and level loads.</summary>

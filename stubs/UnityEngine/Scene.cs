@@ -1,5 +1,5 @@
 // Stand-in of the Unity 4 engine (not Unity): rendering, physics, navigation and asset types held as
-// plain state. No renderer, no physics engine: a ray hits only a collider given a box (m_kSize), which
+// plain state. No renderer, no physics engine: a ray hits only a collider given a box (Host.SetColliderBox), which
 // none of the host's colliders has; the camera maths are computed.
 using System;
 using System.Collections.Generic;
@@ -292,7 +292,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Assets under a Resources path, registered by the host.</summary>
+	/// <summary>Assets under a Resources path, put there by Host.AddResource.</summary>
 	public static class Resources
 	{
 		internal static Dictionary<string, Object> ms_kAssets = new Dictionary<string, Object>();
