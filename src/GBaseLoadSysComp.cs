@@ -72,6 +72,7 @@ public class GBaseLoadSysComp : MonoBehaviour {
                 if(!m_kFadePlane.transform.animation.IsPlaying(m_strFadeAnimName[2]))
                 {
                     m_kLoadTexture      =   null;
+                    m_iChaingCurFrame   =   -1;
 
                     m_eCurFade          =   eFadeSeq.eFadeSeq_None;
                     m_kFadePlane.SetActive(false);
@@ -117,7 +118,7 @@ public class GBaseLoadSysComp : MonoBehaviour {
     public void StartLoadding(int iFrame,string kMapName,string strTexturePath = "")
     {
         // A request for the frame that is already loading is ignored, so repeated calls do not
-        // start the fade again.
+        // start the fade again; once the fade-in ends, the same frame can be loaded again.
         if(m_iChaingCurFrame  ==  iFrame)
             return;
 

@@ -215,6 +215,16 @@ public class ResultRecordTests
 	}
 
 	[Fact]
+	public void StartNewGameFromJavaInTheShopLoadsTheShopAgain()
+	{
+		Player p = Game.ToMainMenu(Game.NewData());
+		p.Click("\"ItemShop\"", "wait 3");
+		p.Click("\"Purchase\"", "frames 1");
+		Assert.Contains("[java] SetAdmobVisible(0)", p.Run("send GameApp StartNewGame", "wait 3"));
+		Assert.Contains("Button \"My Items\" [TabMenuBut_Sel]", p.Run("screen"));
+	}
+
+	[Fact]
 	public void MessageBoxAsksJavaOnceAndItsAnswersRunOrDropThePurchase()
 	{
 		Player p = Trips.MenuWithSave(Game.NewData());
