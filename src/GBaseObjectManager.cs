@@ -84,13 +84,16 @@ public class GBaseObjectManager
 		case GBaseModelObject.eObjRtt.Obj_Rtt_Npc:
 			m_kwTempList	= m_kNpcList;
 			break;
+
+		default:
+			m_kwTempList	= null;
+			break;
 		}
 
-		// Base objects leave m_kwTempList at whatever the last insert set, so they may go into
-		// that list.
+		// Base objects, or lists not yet created, give no list, so nothing is inserted.
 		if (m_kwTempList == null)
 		{
-			return true;
+			return false;
 		}
 
 
@@ -117,14 +120,15 @@ public class GBaseObjectManager
 	/// </summary>
 	public void DeleteAllPlayerList( bool IsDelMine )
 	{
-		// The whole table is cleared afterwards, so Mine entries skipped here are still dropped
-		// from the list without being released.
+		// Mine entries skipped here are put back after the table is cleared, so they stay managed.
+		Hashtable kMineList		= new Hashtable();
 		foreach( DictionaryEntry kPair in m_kPlayerList )
 		{
 			m_kwModel				= ( GPlayerModelObject )kPair.Value;
 
 			if (IsDelMine == false && m_kwModel.CheckClassType( GBaseModelObject.eObjRtt.Obj_Rtt_Mine ))
 			{
+				kMineList[ kPair.Key ]	= m_kwModel;
 				continue;
 			}
 
@@ -137,6 +141,7 @@ public class GBaseObjectManager
 		}
 
 		m_kPlayerList.Clear();
+		foreach( DictionaryEntry kPair in kMineList )	m_kPlayerList[ kPair.Key ]	= kPair.Value;
 	}
 
 
@@ -168,8 +173,12 @@ public class GBaseObjectManager
 	{
 		m_strPath	= strPath + strModelName;
 
-		// A null return from CreateObject throws at .transform before the check below.
 		GameObject kGameObject = GResourceManager.ms_Inst.CreateObject( strPath, strModelName );
+		if (kGameObject == null)
+		{
+			return false;
+		}
+
 		kModelObj.SetupObject( kGameObject.transform );
 		if (kModelObj.kTransform == null)
 		{
@@ -237,8 +246,7 @@ public class GBaseObjectManager
 	/// </summary>
 	public GPlayerModelObject GetObject( int uiKey, GBaseModelObject.eObjRtt eRttType )
 	{
-		// An unknown key gives null from the Hashtable; a Base type leaves m_kwModel holding the
-		// previous lookup.
+		// An unknown key gives null from the Hashtable; a Base type has no list and gives null.
 		switch( eRttType )
 		{
 		case GBaseModelObject.eObjRtt.Obj_Rtt_Player:
@@ -248,6 +256,10 @@ public class GBaseObjectManager
 
 		case GBaseModelObject.eObjRtt.Obj_Rtt_Npc:
 			m_kwModel	= ( GPlayerModelObject )m_kNpcList[ uiKey ];
+			break;
+
+		default:
+			m_kwModel	= null;
 			break;
 		}
 

@@ -77,8 +77,11 @@ public class GResourceManager
 
             // Path and name are concatenated, so strPath needs its trailing separator: "Prefabs/"
             // + "Hero" loads "Prefabs/Hero". The loaded copy becomes the cached template, inactive
-            // and suffixed _Res.
-            kResObj = Object.Instantiate(Resources.Load(strPath + strName, typeof(GameObject))) as GameObject;
+            // and suffixed _Res. A path with nothing under it gives null.
+            kResObj = Resources.Load(strPath + strName, typeof(GameObject)) as GameObject;
+            if (kResObj == null)
+                return null;
+            kResObj = Object.Instantiate(kResObj) as GameObject;
             kResObj.SetActive(false);//읽을때 비활성화
             kResObj.name = strName + "_Res";
             if (kResObj != null)
@@ -127,6 +130,10 @@ public class GResourceManager
             kObj = GetGameObject(strName);
             kObj.SetActive(true);
         }
+        else
+        {
+            kObj.SetActive(true);
+        }
         return kObj;
     }
 
@@ -143,15 +150,15 @@ public class GResourceManager
         if (kResObject == null)
             return null;
 
-        // A hit returns a new clone. On a miss, the new instance itself is registered under its
-        // own name and returned.
+        // A hit returns a new clone. On a miss, the new instance itself is registered under the
+        // source's name and returned.
         kObject = GetGameObject(kResObject.name);
         if (kObject == null)
         {
             kObject = Object.Instantiate(kResObject) as GameObject;
             if (kObject != null)
             {
-                RegisterObject(kObject.name, kObject);
+                RegisterObject(kResObject.name, kObject);
             }
         }
         return kObject;
@@ -189,8 +196,8 @@ public class GResourceManager
     /// </userSum>
     public void RegisterObject(string kObjName, GameObject kObject)
     {
-        // The first registration wins; later objects under the same name are ignored.
-        if (m_kResDataList.Contains(kObjName))
+        // The first registration wins while its object lives; a destroyed one is replaced.
+        if (m_kResDataList.Contains(kObjName) && (GameObject)m_kResDataList[kObjName] != null)
             return;
 
         m_kResDataList[kObjName] = kObject;

@@ -33,6 +33,11 @@ public class CallerObjectManager : GBaseObjectManager
 	public void Close() { Release(); }
 }
 
+public class CallerMine : GPlayerModelObject
+{
+	public CallerMine() { m_eRTT = Rtt.Obj_Rtt_Mine; }
+}
+
 public class CallerState : GStateMachineAI.GStateNode
 {
 	List<string> m_kLog;
@@ -204,6 +209,22 @@ public class FrameworkTests
 		Assert.False(kHero.IsCreate);
 		kMgr.Close();
 		Assert.False(kOrc.IsCreate);
+	}
+
+	[Fact]
+	public void ObjectManagerKeepsMineWhenTheOthersGoAndAMissingModelIsNoModel()
+	{
+		Host.Reset();
+		GResourceManager.sCreateInstance();
+		CallerObjectManager kMgr = new CallerObjectManager();
+		GPlayerModelObject kMine = new CallerMine(), kHero = new GPlayerModelObject();
+		kMgr.InsertPlayerObject(ref kMine, 1, kMine.eRTT);
+		kMgr.InsertPlayerObject(ref kHero, 2, kHero.eRTT);
+		kMgr.DeleteAllPlayerList(false);
+		Assert.Same(kMine, kMgr.GetObject(1, Rtt.Obj_Rtt_Mine));
+		Assert.Null(kMgr.GetObject(2, Rtt.Obj_Rtt_Player));
+		Assert.False(kMgr.SetupModelData(kHero, Vector3.zero, Quaternion.identity, Vector3.one, "Chars/", "Ghost"));
+		GResourceManager.sRelease();
 	}
 
 	[Fact]
@@ -380,6 +401,27 @@ public class FrameworkTests
 			GameObject t1 = kRes.CreateObject(kTree), t2 = kRes.CreateObject(kTree);
 			Assert.NotSame(t1, t2);
 			Assert.True(t1.activeSelf && t2.activeSelf);
+		}
+		finally { GResourceManager.sRelease(); }
+	}
+
+	[Fact]
+	public void ResourcesFoundUnderARootComeBackActiveAndAfterTheirSceneIsGone()
+	{
+		Host.Reset();
+		GResourceManager.sCreateInstance();
+		GResourceManager kRes = GResourceManager.ms_Inst;
+		try
+		{
+			GameObject kLevel = new GameObject("Level");
+			Fw.Child(kLevel, "Tree");
+			GameObject a = kRes.CreateObjectFromFindRootObject(kLevel, "Tree"), b = kRes.CreateObjectFromFindRootObject(kLevel, "Tree");
+			Assert.NotSame(a, b);
+			Assert.True(a.activeSelf && b.activeSelf);
+			Object.DestroyImmediate(kLevel);
+			kLevel = new GameObject("Level");
+			Fw.Child(kLevel, "Tree");
+			Assert.True(kRes.CreateObjectFromFindRootObject(kLevel, "Tree").activeSelf);
 		}
 		finally { GResourceManager.sRelease(); }
 	}
