@@ -139,6 +139,11 @@ public class GCrowdSystem
         for (int i = 0; i < this.m_kCrowdList.Length; ++i)
         {
             this.m_kwCrowdNode = this.m_kCrowdList[i];
+            // A slot not created (or deleted) holds no models and is passed over.
+            if (!this.m_kwCrowdNode.m_IsCreate)
+            {
+                continue;
+            }
             // Makes all indices available again before hiding every model.
             this.m_kwCrowdNode.m_kActorActiveKey.ResetLicenseKey();
 

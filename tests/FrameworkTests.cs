@@ -384,6 +384,30 @@ public class FrameworkTests
 	}
 
 	[Fact]
+	public void CrowdResetHidesTheModelsAndPassesOverEmptySlots()
+	{
+		Host.Reset();
+		GCrowdSystem.sRelease();
+		GCrowdSystem.sCreateInstance(2);
+		try
+		{
+			GCrowdSystem kCrowd = GCrowdSystem.ms_Inst;
+			GameObject kBlock = Host.MakePrefab(new GameObject("Block"));
+			kBlock.AddComponent<GCrowdNodeComp>();
+			Assert.True(kCrowd.CreateCrowd(0, kBlock, null, 2));
+			GCrowdSystem.stUseCrowdNode kNode = new GCrowdSystem.stUseCrowdNode();
+			kCrowd.InitCrowdNode(ref kNode, false);
+			Assert.True(kCrowd.ActiveCrowd(0, ref kNode));
+			GameObject kModel = kCrowd.GetCrowdModel(ref kNode, false);
+			kModel.SetActive(true);
+			kCrowd.ResetData();
+			Assert.False(kModel.activeSelf);
+			Assert.True(kCrowd.IsUseCrowdModel(0));
+		}
+		finally { GCrowdSystem.sRelease(); }
+	}
+
+	[Fact]
 	public void ResourcesGiveAFreshCopyEachTimeFromOneTemplate()
 	{
 		Host.Reset();
