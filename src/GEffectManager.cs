@@ -55,6 +55,9 @@ public class GEffectManager
                 return;
             kNode.m_kLicenseKey.Release();
             kNode.m_kLicenseKey = null;
+            // The clones are kept across scene loads, so they are destroyed with their node.
+            foreach (GameObject kEffect in kNode.m_akEffect)
+                GameObject.Destroy(kEffect);
             kNode.m_akEffect = null;
             GUseEffectNode.sRelease(kNode.m_kUseEffectNode);
             kNode.m_kUseEffectNode = null;
@@ -217,11 +220,13 @@ public class GEffectManager
         m_kDeleteUpdateKeyList = new ArrayList();
     }
     /// <summary>
-    /// Data nodes are released before the update list, which still calls UnActiveEffect on its
-    /// entries.
+    /// The update list is released before the data nodes, since its UnActiveEffect calls return
+    /// slots to their nodes' keys.
     /// </summary>
     public void Release()
     {
+        GEffectUpdateListNode.sRelease(m_kUpdateListNode);
+        m_kUpdateListNode = null;
         GEffectDataNode kEffectDataNode = null;
         foreach (DictionaryEntry kEntry in m_kEffectDataList)
         {
@@ -230,8 +235,6 @@ public class GEffectManager
         }
         m_kEffectDataList.Clear();
         m_kEffectDataList = null;
-        GEffectUpdateListNode.sRelease(m_kUpdateListNode);
-        m_kUpdateListNode = null;
         m_kDeleteUpdateKeyList.Clear();
         m_kDeleteUpdateKeyList = null;
         GUseEffectNode.sRelease(m_kLastUseEffectNode);
@@ -434,10 +437,11 @@ public class GEffectManager
 
     /// <summary>
     /// The socket name decides the event type: "shot" gives 1 and "hit" gives 2. Any other name
-    /// leaves kEvt holding its previous values.
+    /// gives 0.
     /// </summary>
     private void GetEventAction(ref stEvtAction kEvt,GameObject kSocket)
     {
+        kEvt = new stEvtAction();
         m_kwStr = kSocket.name.ToLower();
         if (m_kwStr.Contains("shot"))
         {

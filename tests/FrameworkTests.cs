@@ -315,6 +315,13 @@ public class FrameworkTests
 		Fly(16);
 		Assert.False(kSpark.activeSelf);
 		Assert.Equal(25, kShooter.m_kBulletLicenseKey.GetCount());
+		// An effect on a socket named neither shot nor hit fires nothing.
+		GameObject kGlow = Host.MakePrefab(new GameObject("Glow"));
+		kGlow.AddComponent<GEffectDataSetComp>().m_SocketName = "Head";
+		GEffectManager.ms_Inst.RegisterEffect("Glow", kGlow, 1);
+		Fw.Child(kGun.transform.root.gameObject, "Head").transform.localPosition = new Vector3(0, 1, 0);
+		kGun.StartEffect("Glow");
+		Assert.Equal(25, kShooter.m_kBulletLicenseKey.GetCount());
 	}
 
 	[Fact]
@@ -347,6 +354,8 @@ public class FrameworkTests
 		Run();
 		Assert.True(kFx.activeSelf);
 		Assert.True(kFx.animation.IsPlaying("Pop"));
+		GEffectManager.ms_Inst.Release();
+		Assert.False(kFx.activeSelf);
 	}
 
 	[Fact]
