@@ -407,8 +407,7 @@ public class GObjectTransform
 	public bool MousePosToPickingPos(Camera kCam, Vector3 kMousePos)
 	{
 		m_kRay = kCam.ScreenPointToRay(kMousePos);
-		GInput.sCalRayCast(ref m_kRay, 500.0f, ref m_kHit);
-		return true;
+		return GInput.sCalRayCast(ref m_kRay, 500.0f, ref m_kHit);
 	}
 	
 	//! 로테이션을 지정한 값으로 변경하는 것을 활성화 시킨다.
@@ -468,9 +467,11 @@ public class GObjectTransform
 		switch(eApplyAxis)
 		{
 		case eObjectAxis.eAxis_Y:
-			// Zeroing x and z leaves only the yaw part, but the quaternion is not renormalized
-			// afterward.
+			// Zeroing x and z leaves only the yaw part, renormalized to a unit quaternion.
 			m_wkRot.x = m_wkRot.z = 0.0f;
+			fVal = (float)System.Math.Sqrt(m_wkRot.y * m_wkRot.y + m_wkRot.w * m_wkRot.w);
+			m_wkRot.y /= fVal;
+			m_wkRot.w /= fVal;
 			break;
 		}
 		

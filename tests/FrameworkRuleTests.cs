@@ -157,6 +157,8 @@ public class FrameworkRuleTests
 		Vector2 kStick = new Vector2(0, 1);
 		GObjectTransform.ms_Inst.UpdateMoveDirection_Joystic(kCam, ref kMoving, ref kStick);
 		Near(new Vector3(-1, 0, 0), kMoving.kMoveDir);
+		// A click beside every box picks nothing.
+		Assert.False(GObjectTransform.ms_Inst.MousePosToPickingPos(kCam, Vector3.zero));
 	}
 
 	[Fact]
