@@ -23,8 +23,7 @@ public class GBaseWWWObjectComp : MonoBehaviour
 
 	public void DeleteData()
 	{
-		// string.Remove returns a new string, so m_kStrURI itself is not changed here.
-		m_kStrURI.Remove( 0 );
+		m_kStrURI = m_kStrURI.Remove( 0 );
 		m_kWWW	= null;
 	}
 
