@@ -33,6 +33,11 @@ public class CallerObjectManager : GBaseObjectManager
 	public void Close() { Release(); }
 }
 
+public class CallerMine : GPlayerModelObject
+{
+	public CallerMine() { m_eRTT = Rtt.Obj_Rtt_Mine; }
+}
+
 public class CallerState : GStateMachineAI.GStateNode
 {
 	List<string> m_kLog;
@@ -207,6 +212,22 @@ public class FrameworkTests
 	}
 
 	[Fact]
+	public void ObjectManagerKeepsMineWhenTheOthersGoAndAMissingModelIsNoModel()
+	{
+		Host.Reset();
+		GResourceManager.sCreateInstance();
+		CallerObjectManager kMgr = new CallerObjectManager();
+		GPlayerModelObject kMine = new CallerMine(), kHero = new GPlayerModelObject();
+		kMgr.InsertPlayerObject(ref kMine, 1, kMine.eRTT);
+		kMgr.InsertPlayerObject(ref kHero, 2, kHero.eRTT);
+		kMgr.DeleteAllPlayerList(false);
+		Assert.Same(kMine, kMgr.GetObject(1, Rtt.Obj_Rtt_Mine));
+		Assert.Null(kMgr.GetObject(2, Rtt.Obj_Rtt_Player));
+		Assert.False(kMgr.SetupModelData(kHero, Vector3.zero, Quaternion.identity, Vector3.one, "Chars/", "Ghost"));
+		GResourceManager.sRelease();
+	}
+
+	[Fact]
 	public void StatesRunByNameAndTheAttackDecisionGoesByDistance()
 	{
 		Host.Reset();
@@ -294,6 +315,13 @@ public class FrameworkTests
 		Fly(16);
 		Assert.False(kSpark.activeSelf);
 		Assert.Equal(25, kShooter.m_kBulletLicenseKey.GetCount());
+		// An effect on a socket named neither shot nor hit fires nothing.
+		GameObject kGlow = Host.MakePrefab(new GameObject("Glow"));
+		kGlow.AddComponent<GEffectDataSetComp>().m_SocketName = "Head";
+		GEffectManager.ms_Inst.RegisterEffect("Glow", kGlow, 1);
+		Fw.Child(kGun.transform.root.gameObject, "Head").transform.localPosition = new Vector3(0, 1, 0);
+		kGun.StartEffect("Glow");
+		Assert.Equal(25, kShooter.m_kBulletLicenseKey.GetCount());
 	}
 
 	[Fact]
@@ -326,6 +354,8 @@ public class FrameworkTests
 		Run();
 		Assert.True(kFx.activeSelf);
 		Assert.True(kFx.animation.IsPlaying("Pop"));
+		GEffectManager.ms_Inst.Release();
+		Assert.False(kFx.activeSelf);
 	}
 
 	[Fact]
@@ -363,6 +393,30 @@ public class FrameworkTests
 	}
 
 	[Fact]
+	public void CrowdResetHidesTheModelsAndPassesOverEmptySlots()
+	{
+		Host.Reset();
+		GCrowdSystem.sRelease();
+		GCrowdSystem.sCreateInstance(2);
+		try
+		{
+			GCrowdSystem kCrowd = GCrowdSystem.ms_Inst;
+			GameObject kBlock = Host.MakePrefab(new GameObject("Block"));
+			kBlock.AddComponent<GCrowdNodeComp>();
+			Assert.True(kCrowd.CreateCrowd(0, kBlock, null, 2));
+			GCrowdSystem.stUseCrowdNode kNode = new GCrowdSystem.stUseCrowdNode();
+			kCrowd.InitCrowdNode(ref kNode, false);
+			Assert.True(kCrowd.ActiveCrowd(0, ref kNode));
+			GameObject kModel = kCrowd.GetCrowdModel(ref kNode, false);
+			kModel.SetActive(true);
+			kCrowd.ResetData();
+			Assert.False(kModel.activeSelf);
+			Assert.True(kCrowd.IsUseCrowdModel(0));
+		}
+		finally { GCrowdSystem.sRelease(); }
+	}
+
+	[Fact]
 	public void ResourcesGiveAFreshCopyEachTimeFromOneTemplate()
 	{
 		Host.Reset();
@@ -380,6 +434,27 @@ public class FrameworkTests
 			GameObject t1 = kRes.CreateObject(kTree), t2 = kRes.CreateObject(kTree);
 			Assert.NotSame(t1, t2);
 			Assert.True(t1.activeSelf && t2.activeSelf);
+		}
+		finally { GResourceManager.sRelease(); }
+	}
+
+	[Fact]
+	public void ResourcesFoundUnderARootComeBackActiveAndAfterTheirSceneIsGone()
+	{
+		Host.Reset();
+		GResourceManager.sCreateInstance();
+		GResourceManager kRes = GResourceManager.ms_Inst;
+		try
+		{
+			GameObject kLevel = new GameObject("Level");
+			Fw.Child(kLevel, "Tree");
+			GameObject a = kRes.CreateObjectFromFindRootObject(kLevel, "Tree"), b = kRes.CreateObjectFromFindRootObject(kLevel, "Tree");
+			Assert.NotSame(a, b);
+			Assert.True(a.activeSelf && b.activeSelf);
+			Object.DestroyImmediate(kLevel);
+			kLevel = new GameObject("Level");
+			Fw.Child(kLevel, "Tree");
+			Assert.True(kRes.CreateObjectFromFindRootObject(kLevel, "Tree").activeSelf);
 		}
 		finally { GResourceManager.sRelease(); }
 	}
