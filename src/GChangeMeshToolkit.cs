@@ -204,11 +204,13 @@ public class GChangeMeshToolkit : MonoBehaviour
 
 
 		// 무기를 갱신 합니다.
+		// The sockets are fields of m_kBasePartScr, which is null until a base model with
+		// GModelDataSetComp has been created; a weapon set before that is applied then.
+		if (m_kBasePartScr == null) return;
+
 		// Main Weapone
 		if (m_kMainWeaponObj != m_kCurMainWeaponObj)
 		{
-			// This reads a field of m_kBasePartScr, which is null until a base model with
-			// GModelDataSetComp has been created.
 			UpdateWeaponeObject(	ref m_kMainWeaponObj,
 									ref m_kCurMainWeaponObj,
 									ref m_kCopyMainWeaponObj,
@@ -255,6 +257,11 @@ public class GChangeMeshToolkit : MonoBehaviour
 		{
 			Destroy(m_kCurBaseModel);
 			m_kCurBaseModel = null;
+			// The weapons and parts went with the old copy, so they are applied again to the new one.
+			m_kCurMainWeaponObj = m_kCurSubWeaponObj = m_kCurShieldObj = null;
+			m_bCurPart_Cap = m_bCurPart_Hair = m_bCurPart_Face = m_bCurPart_Beard = m_bCurPart_Deco = m_bCurPart_Goggle = false;
+			m_bCurPart_Shoulder = m_bCurPart_Chest = m_bCurPart_ChestDeco = m_bCurPart_Back = m_bCurPart_Elbow = false;
+			m_bCurPart_Hands = m_bCurPart_Waist = m_bCurPart_Legs = m_bCurPart_Knee = m_bCurPart_Feet = false;
 		}
 
 		if(m_kBaseModel != null)
@@ -295,7 +302,7 @@ public class GChangeMeshToolkit : MonoBehaviour
 		GameObject	DestPart = null;
 		Transform	DelTransform = null;
 
-		if( ( m_kBaseModel == null ) || ( m_kTargetModel == null ) )
+		if( ( m_kBaseModel == null ) || ( bReBack && m_kTargetModel == null ) )
 		{
 			Debug.Log("-- ChangeMesh::Error::Base 또는 타켓 모델을 설정 하세요.");
 		}
@@ -308,9 +315,9 @@ public class GChangeMeshToolkit : MonoBehaviour
 				return;
 			}
 
-			// Get Target Skin Mesh
-			m_kTargetPartScr = m_kTargetModel.GetComponent("GModelDataSetComp") as GModelDataSetComp;
-			if( m_kTargetPartScr == null)
+			// Get Target Skin Mesh (only a swap needs it; restoring takes the part from the base model)
+			m_kTargetPartScr = ( m_kTargetModel != null ) ? m_kTargetModel.GetComponent("GModelDataSetComp") as GModelDataSetComp : null;
+			if( bReBack && m_kTargetPartScr == null)
 			{
 				return;
 			}
@@ -382,6 +389,11 @@ public class GChangeMeshToolkit : MonoBehaviour
 						sSetPartTransform(m_kBasePartScr, (ushort)ePart, DestPart);
 						if(DelTransform != null)
 							Destroy(DelTransform.gameObject);
+					}
+					else
+					{
+						// The base model has no part in this slot to replace, so the copy is not kept.
+						Destroy(DestPart);
 					}
 				}
 			}

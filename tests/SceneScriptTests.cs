@@ -327,6 +327,37 @@ public class SceneScriptTests : IDisposable
 		Assert.Equal(0, data.kSubWpSocket.transform.childCount);
 	}
 
+	[Fact]
+	public void ChangeMesh_ArmsAWeaponSetBeforeTheBase_KeepsNoUnusedPart_ReappliesAllOnANewBase()
+	{
+		GChangeMeshToolkit kit = null;
+		GameObject bare = null;
+		Host.Build(() =>
+		{
+			kit = new GameObject("Toolkit").AddComponent<GChangeMeshToolkit>();
+			kit.m_kTargetModel = Model("Target", "Target_Cap");
+			kit.m_kMainWeaponObj = Host.MakePrefab(new GameObject("Sword"));
+			bare = Model("Bare", "Bare_Cap");
+			bare.GetComponent<GModelDataSetComp>().kPart_Cap = null;
+		});
+		Func<string, string, Transform> At = (model, path) => GameObject.Find(model).transform.Find(path);
+		Host.Step();
+		kit.m_kBaseModel = bare;
+		Host.Step();
+		Assert.NotNull(At("Bare(Clone)", "Bip/Hand_R/Sword(Clone)"));
+
+		// The bare model has no cap to swap, so the target's cap is not kept.
+		kit.m_bPart_Cap = true;
+		Host.Step();
+		Assert.Null(GameObject.Find("Target_Cap(Clone)"));
+
+		kit.m_kBaseModel = Model("Base", "Base_Cap");
+		Host.Step();
+		Assert.NotNull(At("Base(Clone)", "Bip/Hand_R/Sword(Clone)"));
+		Assert.NotNull(At("Base(Clone)", "Target_Cap(Clone)"));
+		Assert.Null(At("Base(Clone)", "Base_Cap"));
+	}
+
 	static GJoystick Pad(GJoystick.eJoysticType eType, Rect inset, Vector3 pos)
 	{
 		GJoystick pad = null;
