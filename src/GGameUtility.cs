@@ -67,6 +67,12 @@ public class GGameUtility
 			{
 				akBoneList.Add( kFindTrans );
 			}
+			else
+			{
+				// A bone the new parent lacks stays the part's own, so every bone keeps its index
+				// for the mesh's bind poses.
+				akBoneList.Add( kBoneTrans );
+			}
 			iLoop++;
 		}
 		

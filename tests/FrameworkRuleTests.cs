@@ -141,6 +141,10 @@ public class FrameworkRuleTests
 		GGameUtility.sChangeSkinMesh(kBody, kCoat);
 		Assert.Same(kArm.transform, kMesh.bones[0]);
 		Assert.Same(kBody.transform, kCoat.transform.parent);
+		Transform kTail = new GameObject("Tail").transform;
+		kMesh.bones = new[] { kTail, new GameObject("Arm").transform };
+		GGameUtility.sChangeSkinMesh(kBody, kCoat);
+		Assert.Equal(new[] { kTail, kArm.transform }, kMesh.bones);
 
 		// The mouse ray takes the nearest solid collider: no trigger, none tagged NCOL or Weapon.
 		Camera kCam = Fw.Cam(new Vector3(0, 0, -10), Quaternion.identity);
