@@ -290,6 +290,8 @@ public class GPlayerModelObject : GBaseModelObject
             case GAnimWeaponStatus.eStatusType.eStatus_Reload: iStatus = 4; break;
         }
 
+        if (m_kAnimTreeComp == null) return;
+
         // Selects the weapon first, then that weapon's status child. iWPNumber must be a valid
         // index into m_akWeaponStatus.
         m_kAnimTreeComp.m_WeaponSelecteListNode.vActiveChildIndex(iWPNumber, 0f);
@@ -311,6 +313,8 @@ public class GPlayerModelObject : GBaseModelObject
     public void SetIdle()
     {
         eCharStatus = GObjDefine.eCharStatus.eCS_Idle;
+        if (m_kAnimTreeComp == null) return;
+
         // Town and battle have separate state lists, and None uses the town list. The chosen node
         // is kept for SetCharDamage.
         switch (m_eActiveZone)
@@ -334,6 +338,8 @@ public class GPlayerModelObject : GBaseModelObject
     {
         eCharStatus = GObjDefine.eCharStatus.eCS_Walk;
 
+        if (m_kAnimTreeComp == null) return;
+
         switch (m_eActiveZone)
         {
             case GObjDefine.eActiveZone.eAZ_None:
@@ -354,6 +360,8 @@ public class GPlayerModelObject : GBaseModelObject
     public void SetCharRunning()
     {
         eCharStatus = GObjDefine.eCharStatus.eCS_Run;
+
+        if (m_kAnimTreeComp == null) return;
 
         switch (m_eActiveZone)
         {
@@ -376,6 +384,8 @@ public class GPlayerModelObject : GBaseModelObject
     {
          // Unlike the other setters this leaves eCharStatus unchanged; only the animation
          // switches.
+         if (m_kAnimTreeComp == null) return;
+
          switch (m_eActiveZone)
          {
              case GObjDefine.eActiveZone.eAZ_None:
@@ -393,6 +403,8 @@ public class GPlayerModelObject : GBaseModelObject
     public void SetCharJump()
     {
         eCharStatus = GObjDefine.eCharStatus.eCS_Jump;
+
+        if (m_kAnimTreeComp == null) return;
 
         switch (m_eActiveZone)
         {
@@ -416,6 +428,8 @@ public class GPlayerModelObject : GBaseModelObject
     public void SetCharRoll()
     {
         eCharStatus = GObjDefine.eCharStatus.eCS_Roll;
+
+        if (m_kAnimTreeComp == null) return;
 
         switch (m_eActiveZone)
         {
@@ -442,6 +456,8 @@ public class GPlayerModelObject : GBaseModelObject
         // Recorded before any animation switch, so these are set even without an animation tree.
         m_iSkillNumber = iSkill;
         m_bUseSkill = true;
+
+        if (m_kAnimTreeComp == null) return;
 
         switch (m_eActiveZone)
         {
@@ -483,12 +499,14 @@ public class GPlayerModelObject : GBaseModelObject
         if (bLongAtt)
         {
             eCharStatus = GObjDefine.eCharStatus.eCS_LongAttack;
+            if (m_kAnimTreeComp == null) return;
             m_kAnimTreeComp.m_kInBattleAttackModeNode.vActiveChildIndex(1, 0.0f);
             m_kAnimTreeComp.m_InBattleRandLongAttackNode.vActiveChildIndex(0, 0.0f);
         }
         else
         {
             eCharStatus = GObjDefine.eCharStatus.eCS_ShortAttack;
+            if (m_kAnimTreeComp == null) return;
             m_kAnimTreeComp.m_kInBattleAttackModeNode.vActiveChildIndex(0, 0.0f);
             m_kAnimTreeComp.m_InBattleRandShortAttackNode.vActiveChildIndex(0, 0.0f);
         }

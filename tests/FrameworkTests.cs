@@ -243,6 +243,19 @@ public class FrameworkTests
 	}
 
 	[Fact]
+	public void SettersOfAModelWithoutAnAnimTreeOnlySetItsStatus()
+	{
+		Host.Reset();
+		GPlayerModelObject kHero = new GPlayerModelObject();
+		kHero.SetCharAttack(true);
+		Assert.Equal(GObjDefine.eCharStatus.eCS_LongAttack, kHero.eCharStatus);
+		kHero.SetCharRunning();
+		Assert.Equal(GObjDefine.eCharStatus.eCS_Run, kHero.eCharStatus);
+		kHero.SetCharSkill(2);
+		Assert.True(kHero.m_bUseSkill && kHero.m_iSkillNumber == 2);
+	}
+
+	[Fact]
 	public void NavAgentGoesToTheDestinationAndReportsArrival()
 	{
 		Host.Reset();
