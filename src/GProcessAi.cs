@@ -39,8 +39,10 @@ public class GProcessAi
 	//--------------------------------------------------------------------------------
 	public static int sCheckObstruction(GPlayerModelObject kPlayer, string strTag, int iBuildingLayer)
 	{
-		// Ray starts at the controller's centre and casts 100 units forward.
-		ms_wkRay.origin = kPlayer.kTransform.position + kPlayer.m_kCharCtrller.center;
+		// Ray starts at the controller's centre and casts 100 units forward; without a controller it
+		// starts at the position and the radius is 1, as in the decision below.
+		float fRadius = (kPlayer.m_kCharCtrller != null) ? kPlayer.m_kCharCtrller.radius : 1.0f;
+		ms_wkRay.origin = kPlayer.kTransform.position + ((kPlayer.m_kCharCtrller != null) ? kPlayer.m_kCharCtrller.center : Vector3.zero);
 		ms_wkRay.direction = kPlayer.kTransform.forward;
 		if (GInput.sCalRayCast (ref ms_wkRay, 100.0f, ref ms_wkHit))
 		{
@@ -48,7 +50,7 @@ public class GProcessAi
 			{
 				if (string.Equals(ms_wkHit.collider.tag, strTag) == true)
 				{
-					if (ms_wkHit.distance <= kPlayer.m_kCharCtrller.radius * 2)
+					if (ms_wkHit.distance <= fRadius * 2)
 					{
 						// Returns 1 when a tagged object is within two controller radii ahead (a
 						// body blocking the way).
@@ -58,7 +60,7 @@ public class GProcessAi
 
 				if (ms_wkHit.transform.gameObject.layer == iBuildingLayer)
 				{
-					if (ms_wkHit.distance <= kPlayer.m_kCharCtrller.radius * kPlayer.m_fFrontCheckDis)
+					if (ms_wkHit.distance <= fRadius * kPlayer.m_fFrontCheckDis)
 					{
 						// Returns 2 when a building-layer object is within radius times
 						// m_fFrontCheckDis; 0 means the path is clear.

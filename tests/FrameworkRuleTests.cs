@@ -234,6 +234,10 @@ public class FrameworkRuleTests
 		kRock.tag = "Monster";
 		kRock.transform.position = new Vector3(0, 0, 1.4f);
 		Assert.Equal(Ai.eAI_PosFixed, GProcessAi.sProcEnemyAttackDecision(kOrc, Att.eAtt_Short_Long));
+		// Without a controller the radius is 1: a body 1.9 ahead blocks the way.
+		kOrc.m_kCharCtrller = null;
+		kRock.transform.position = new Vector3(0, 0, 2.4f);
+		Assert.Equal(Ai.eAI_PosFixed, GProcessAi.sProcEnemyAttackDecision(kOrc, Att.eAtt_Short_Long));
 	}
 
 	[Fact]
