@@ -135,7 +135,8 @@ public class GJoystick : MonoBehaviour
 				break;
 
 			case eJoysticType.eJoyType_Joystic:
-				if (m_kGuiTexture.HitTest( kwTouch.position) ) 
+				// A sprite has no GUI texture, so its touch zone is tested.
+				if( IsSprite ? m_rcTouchZone.Contains( kwTouch.position ) : m_kGuiTexture.HitTest( kwTouch.position) ) 
 				{	isTouch	= true;	}
 				break;
 			}
@@ -179,6 +180,14 @@ public class GJoystick : MonoBehaviour
 					break;
 
 				case eJoysticType.eJoyType_Joystic:
+					// A sprite has no GUI texture to move: the position is the touch's offset from the
+					// touch zone's centre over half its size, the value the clamped move below gives.
+					if( IsSprite )
+					{
+						m_vPosition.x = Mathf.Clamp((kwTouch.position.x - m_rcTouchZone.x) / (m_rcTouchZone.width * 0.5f) - 1.0f, -1.0f, 1.0f);
+						m_vPosition.y = Mathf.Clamp((kwTouch.position.y - m_rcTouchZone.y) / (m_rcTouchZone.height * 0.5f) - 1.0f, -1.0f, 1.0f);
+						break;
+					}
 					m_vwGuiTouchPos	= kwTouch.position - m_vGuiTouchOffset;
 
 					m_rcwTemp	= m_rcDefault;

@@ -401,6 +401,25 @@ public class SceneScriptTests : IDisposable
 	}
 
 	[Fact]
+	public void Joystick_SpriteJoystickMode_GivesTheDirectionInItsTouchZone()
+	{
+		GJoystick pad = null;
+		Host.Build(() =>
+		{
+			GameObject go = new GameObject("Pad");
+			go.AddComponent<SpriteRenderer>().sprite = new Sprite();
+			pad = go.AddComponent<GJoystick>();
+			pad.IsSprite = true;
+			pad.m_rcDefault = new Rect(100, 100, 100, 100);
+		});
+		Host.Step();
+		Host.Touch(TouchPhase.Began, 175, 150); Host.Step();
+		Near(new Vector3(0.5f, 0, 0), pad.m_vPosition);
+		Host.Touch(TouchPhase.Moved, 150, 400); Host.Step();
+		Near(new Vector3(0, 1, 0), pad.m_vPosition);
+	}
+
+	[Fact]
 	public void Joystick_JoystickMode_GivesThePadsDirectionAndStrength()
 	{
 		GJoystick pad = Pad(GJoystick.eJoysticType.eJoyType_Joystic, new Rect(0, 0, 100, 100), new Vector3(0.1f, 0.1f, 0));
