@@ -76,12 +76,14 @@ public class GBaseBulletNode
     public virtual void vInitialization ()
     {
         m_fFireTime = 0.0f;
+        m_fEffActiveTime = 0.0f;
         m_eFireRtt = GBaseModelObject.eObjRtt.Obj_Rtt_Base;
         m_eBatType = GWeapon.eBullet_Action_Type.eBAT_None;
 
         m_iUseLicense = -1;
         m_iBulletLicense = -1;
         m_usBlastNumber = -1;
+        m_usEffSet = 0;
 
         m_iSrcIDX = -1;
         m_iTargetIDX = -1;

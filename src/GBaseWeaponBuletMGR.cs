@@ -108,6 +108,9 @@ public class GBaseWeaponBuletMGR
             if (m_wkDirBulletNode.m_kBulletEffect == null)
             {
                 m_kDirLicenseKey.AddUseLicenseKey(m_wkDirBulletNode.m_iUseLicense);
+                m_wkPlayerObjClass = vGetPlayerObject(m_wkDirBulletNode.m_iSrcIDX, m_wkDirBulletNode.m_eFireRtt);
+                if (m_wkPlayerObjClass != null)
+                    m_wkPlayerObjClass.m_kBulletLicenseKey.AddUseLicenseKey(m_wkDirBulletNode.m_iBulletLicense);
                 m_wlkDelList.Add(kValuePair.Key, kValuePair.Value); 
                 continue;
             }
@@ -148,7 +151,10 @@ public class GBaseWeaponBuletMGR
             m_wkBlastNode = (GBulletBlastNode)kValuePair.Value;
             if (m_wkBlastNode.m_kBulletEffect == null)
             {
-                m_wkPlayerObjClass.m_kBulletLicenseKey.AddUseLicenseKey(m_wkBlastNode.m_iBulletLicense);
+                m_kBlastLicenseKey.AddUseLicenseKey(m_wkBlastNode.m_iUseLicense);
+                m_wkPlayerObjClass = vGetPlayerObject(m_wkBlastNode.m_iSrcIDX, m_wkBlastNode.m_eFireRtt);
+                if (m_wkPlayerObjClass != null)
+                    m_wkPlayerObjClass.m_kBulletLicenseKey.AddUseLicenseKey(m_wkBlastNode.m_iBulletLicense);
                 m_wlkDelList.Add(kValuePair.Key, kValuePair.Value);
                 continue;
             }
