@@ -72,7 +72,7 @@ public class GAnimWeaponStatus : GAnimNodeBlendByBase
 
         if(m_iSelecteIndex    <   0)
         {
-            m_iSelecteIndex =   0;
+            m_iSelecteIndex =   (int)eStatus;
             m_kSelecteNode  =   pkNode;
         }
     }

@@ -96,24 +96,24 @@ public class GStateMachineAI
 		if (m_kActiveState == null)
 			return false;
 
-		// ToUpper's result is discarded, so the lookup is case-sensitive.
-		kName.ToUpper();
+		// Names are compared in upper case, as the state list is keyed.
+		kName = kName.ToUpper();
 
-		return string.Equals(m_kActiveState.m_kName, kName);;
+		return string.Equals(m_kActiveState.m_kName.ToUpper(), kName);;
 	}
 
 	//--------------------------------------------------------------------------------
 	public bool AddState(GStateNode kNode)
 	{
-		kNode.m_kName.ToUpper();
+		string kKey = kNode.m_kName.ToUpper();
 		
 		// A duplicate name is rejected and the first node registered under it is kept.
-		if(m_kStateList.ContainsKey(kNode.m_kName) == true)
+		if(m_kStateList.ContainsKey(kKey) == true)
 		{
 			return false;
 		}
 		
-		m_kStateList[kNode.m_kName] = kNode;
+		m_kStateList[kKey] = kNode;
 		
 		return true;
 	}
@@ -125,7 +125,7 @@ public class GStateMachineAI
 		if (m_IsEnable == false)
 			return false;
 		
-		kName.ToUpper();
+		kName = kName.ToUpper();
 		
 		if(m_kStateList.ContainsKey(kName) != true)
 		{

@@ -109,8 +109,9 @@ public class MoveCharacterTest : MonoBehaviour
 		}
 		else if (Input.GetAxis("Mouse ScrollWheel") > 0)
 		{
-			// forward
-			m_fDis -= 0.2f;
+			// forward, no nearer than 1 so the camera stays behind the character
+			if (m_fDis - 0.2f >= 1.0f)
+				m_fDis -= 0.2f;
 		}
 
 		// 캐릭터 움직임
