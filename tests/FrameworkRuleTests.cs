@@ -141,6 +141,10 @@ public class FrameworkRuleTests
 		GGameUtility.sChangeSkinMesh(kBody, kCoat);
 		Assert.Same(kArm.transform, kMesh.bones[0]);
 		Assert.Same(kBody.transform, kCoat.transform.parent);
+		Transform kTail = new GameObject("Tail").transform;
+		kMesh.bones = new[] { kTail, new GameObject("Arm").transform };
+		GGameUtility.sChangeSkinMesh(kBody, kCoat);
+		Assert.Equal(new[] { kTail, kArm.transform }, kMesh.bones);
 
 		// The mouse ray takes the nearest solid collider: no trigger, none tagged NCOL or Weapon.
 		Camera kCam = Fw.Cam(new Vector3(0, 0, -10), Quaternion.identity);
@@ -231,6 +235,10 @@ public class FrameworkRuleTests
 		kRock.layer = 0;
 		kRock.tag = "Monster";
 		kRock.transform.position = new Vector3(0, 0, 1.4f);
+		Assert.Equal(Ai.eAI_PosFixed, GProcessAi.sProcEnemyAttackDecision(kOrc, Att.eAtt_Short_Long));
+		// Without a controller the radius is 1: a body 1.9 ahead blocks the way.
+		kOrc.m_kCharCtrller = null;
+		kRock.transform.position = new Vector3(0, 0, 2.4f);
 		Assert.Equal(Ai.eAI_PosFixed, GProcessAi.sProcEnemyAttackDecision(kOrc, Att.eAtt_Short_Long));
 	}
 

@@ -327,6 +327,37 @@ public class SceneScriptTests : IDisposable
 		Assert.Equal(0, data.kSubWpSocket.transform.childCount);
 	}
 
+	[Fact]
+	public void ChangeMesh_ArmsAWeaponSetBeforeTheBase_KeepsNoUnusedPart_ReappliesAllOnANewBase()
+	{
+		GChangeMeshToolkit kit = null;
+		GameObject bare = null;
+		Host.Build(() =>
+		{
+			kit = new GameObject("Toolkit").AddComponent<GChangeMeshToolkit>();
+			kit.m_kTargetModel = Model("Target", "Target_Cap");
+			kit.m_kMainWeaponObj = Host.MakePrefab(new GameObject("Sword"));
+			bare = Model("Bare", "Bare_Cap");
+			bare.GetComponent<GModelDataSetComp>().kPart_Cap = null;
+		});
+		Func<string, string, Transform> At = (model, path) => GameObject.Find(model).transform.Find(path);
+		Host.Step();
+		kit.m_kBaseModel = bare;
+		Host.Step();
+		Assert.NotNull(At("Bare(Clone)", "Bip/Hand_R/Sword(Clone)"));
+
+		// The bare model has no cap to swap, so the target's cap is not kept.
+		kit.m_bPart_Cap = true;
+		Host.Step();
+		Assert.Null(GameObject.Find("Target_Cap(Clone)"));
+
+		kit.m_kBaseModel = Model("Base", "Base_Cap");
+		Host.Step();
+		Assert.NotNull(At("Base(Clone)", "Bip/Hand_R/Sword(Clone)"));
+		Assert.NotNull(At("Base(Clone)", "Target_Cap(Clone)"));
+		Assert.Null(At("Base(Clone)", "Base_Cap"));
+	}
+
 	static GJoystick Pad(GJoystick.eJoysticType eType, Rect inset, Vector3 pos)
 	{
 		GJoystick pad = null;
@@ -367,6 +398,25 @@ public class SceneScriptTests : IDisposable
 		Assert.Equal(new Vector2(x0 + 45, y0 + 200), pad.m_vTouchPos);
 		Host.Step();
 		Assert.Equal(GJoystick.eScreenTouchStatus.eSTS_None, status());
+	}
+
+	[Fact]
+	public void Joystick_SpriteJoystickMode_GivesTheDirectionInItsTouchZone()
+	{
+		GJoystick pad = null;
+		Host.Build(() =>
+		{
+			GameObject go = new GameObject("Pad");
+			go.AddComponent<SpriteRenderer>().sprite = new Sprite();
+			pad = go.AddComponent<GJoystick>();
+			pad.IsSprite = true;
+			pad.m_rcDefault = new Rect(100, 100, 100, 100);
+		});
+		Host.Step();
+		Host.Touch(TouchPhase.Began, 175, 150); Host.Step();
+		Near(new Vector3(0.5f, 0, 0), pad.m_vPosition);
+		Host.Touch(TouchPhase.Moved, 150, 400); Host.Step();
+		Near(new Vector3(0, 1, 0), pad.m_vPosition);
 	}
 
 	[Fact]
