@@ -468,9 +468,9 @@ public class GBlockManager
         m_IsLock = false;
         m_IsEnableCatch = true;
 
-        // Example: column 2 times eBlockSize 60 gives the render x of 180.
+        // Example: column 2 times eBlockSize 60 gives the render x of 120.
         m_iSelectedColumn       = 2;
-        m_fSelectRenderColumn   = 180f;
+        m_fSelectRenderColumn   = 120f;
 
         m_IsFreezeBlock         = false;
         m_fFreezeBlockTime      = 0f;

@@ -82,6 +82,8 @@ public class MainGameTests
 	public void ATouchMovesTheCatcherAndTheRopeToItsColumn()
 	{
 		Player p = Play();
+		// Before any touch column 2 is the selected one, and its rope hangs there.
+		Assert.Contains("LopeHead(Clone) (120, -460, 0)", p.Run("scene"));
 		string scene = p.Run("touch down 250 400", "scene");
 		Assert.Contains("KiKi (240, 0, 0)", scene);
 		Assert.Contains("ActiveColumn (240, 0, 0)", scene);
