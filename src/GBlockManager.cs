@@ -882,7 +882,7 @@ public class GBlockManager
 
     /// <summary>
     /// Restarts the round in place. Regen is rescheduled first, then the grid, pocket, queues and
-    /// level are cleared.
+    /// level are cleared, and regen takes the interval of the level's stage 1.
     /// </summary>
     public void ResetStart()
     {
@@ -903,6 +903,7 @@ public class GBlockManager
         }
 
         m_kGameLevelInfo.ResetData();
+        m_kGameLevelInfo.CalculationRegenSpeed(m_kGameLevelInfo.m_iCurStage);
 
         m_akBlockStatucRC.Clear();
 

@@ -76,6 +76,11 @@ public class MainGameTests
 		p.Run("wait 1.5");
 		Assert.Equal("FABAD3FA", Row(4));
 		Assert.Equal("?FFAAFFF", Row(7));
+		// At stage 80 a row comes every 4.2 s; a round restarted in place is at stage 1's pace.
+		for (int i = 1; i < 80; ++i) GBlockManager.ms_Inst.ProcessNextStage(1000);
+		GBlockManager.ms_Inst.ResetStart();
+		p.Run("wait 5");
+		Assert.Equal("........", Row(7));
 	}
 
 	[Fact]
