@@ -1955,8 +1955,8 @@ public class GBlockManager
                     m_iNewIndexRow = (int)((eBlockOrgY - m_kwVec3.y) / eBlockSize);
 
                     // A freeup block becomes visible only when it enters row 0, since it starts
-                    // above the screen.
-                    if(m_iNewIndexRow == 0)
+                    // above the screen; shown once, on the frame it enters, with one callback.
+                    if(m_iNewIndexRow == 0 && kCrowdModel.activeSelf == false)
                     {
                         // 로우가 0일때 블럭화면상에 표시
                         kCrowdModel.SetActive(true);
