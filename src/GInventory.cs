@@ -125,11 +125,14 @@ public class GInventory
             m_kEquipmentSlot.Add(m_kwBuyItemNode);
             GSaveGameData.ms_Inst.InsertEquipmentItem(ref m_kwBuyItemNode);
         }
+        else
+        {
+            // No such bought item: nothing is equipped, printed or reported as done.
+            return false;
+        }
 
         if (bPrint)
         {
-            // Uses the cached node even when the lookup failed, so the slot in the message may
-            // come from an earlier call. The method still returns true in that case.
             GCommonValues.swsValue = string.Format(
                 GLocalLangMgr.ms_Inst.GetGameString(6), (m_kwBuyItemNode.m_iSlot + 1));
             GInfoStringBox.ms_Inst.SetString(GCommonValues.swsValue, 1.0f);

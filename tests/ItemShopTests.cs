@@ -126,6 +126,9 @@ public class ItemShopTests
 	{
 		string d = Game.NewData();
 		Player p = Shop(d, Save(0, new[] { Empty, Empty, Empty }, Item(0, 1, 2), Item(1, 4, 3), Item(2, 6, 10), Item(3, 7, 10)));
+		// A key that no bought item has equips nothing and reports so.
+		Assert.False(GInventory.ms_Inst.InsertEquipmentItemFromBuyIitem("BuyItem_9", true));
+		Assert.Empty(GInventory.ms_Inst.m_kEquipmentSlot);
 		Tap(p, Row(p, "<Freeze+20>"));
 		Tap(p, Row(p, "<Time+60>"));
 		string three = Tap(p, Row(p, "<T Bomb>"));
