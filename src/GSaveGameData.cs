@@ -447,6 +447,8 @@ public class GSaveGameData
             ssSaveData += "#" + m_kwBuyItemNode.m_strSaveData;
         }
 
+        // The coins saved with the string, spent ones gone, are the floor from now on.
+        SaveLocalGameCoin();
         SaveLocalGoogleCloudString(ssSaveData);
 
         return ssSaveData;
@@ -560,6 +562,14 @@ public class GSaveGameData
     {
         GGamePlaySystem.ms_Inst.m_lRecordCoin = 0;
         m_lLocalGameCoin = GGamePlaySystem.ms_Inst.m_lRecordCoin;
+        // The coin floor of LoadCloudData is the value SaveLocalGameCoin last stored.
+        if (m_kSaveSystem.IsHaskey(eKey_LocalGameCoin))
+        {
+            m_kwSaveDataNode.m_eValueType = GSaveDataSystem.eValueType.eValue_String;
+            m_kwSaveDataNode.m_strKey = eKey_LocalGameCoin;
+            m_kSaveSystem.LoadData(ref m_kwSaveDataNode);
+            m_lLocalGameCoin = long.Parse(m_kwSaveDataNode.m_strValue);
+        }
         GGamePlaySystem.ms_Inst.m_iRecordStage = 0;
         GGamePlaySystem.ms_Inst.m_lRecordScore = 0;
         GGamePlaySystem.ms_Inst.m_lRecordKill = 0;

@@ -80,6 +80,9 @@ public class SaveDataTests
 		Assert.Equal(4, kEquip.m_iItemCount);
 		GSaveGameData.stPurchaseItemNode kBought = (GSaveGameData.stPurchaseItemNode)Assert.Single(GSaveGameData.ms_Inst.m_kSortPurchaseKeyList);
 		Assert.Equal(1, kBought.m_ItemID);
+		// Java's string of an older save has fewer coins: the 4800 saved here stay.
+		p.Run("send GameApp LoadCloudSaveData " + Trips.Save.Replace("#5000#", "#300#"));
+		Assert.Equal(4800, GGamePlaySystem.ms_Inst.m_lRecordCoin);
 	}
 
 	[Fact]
