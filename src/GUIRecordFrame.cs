@@ -136,9 +136,11 @@ public class GUIRecordFrame : GBaseGUIFrame
 			GDataLinkSys.ms_Inst.PlayGuiSound(2);
 			// 네트워크 연결 됬는지 봐야 한다.
 			GGame_App.ms_Inst.CheckActiveNetwork();
-			// The early return skips EndVertical and EndArea and the string boxes for this pass.
+			// The early return ends the layout groups first; the string boxes skip this pass.
 			if(GGame_App.ms_Inst.IsActiveNetwork() == false)
 			{
+				GUILayout.EndVertical();
+				GUILayout.EndArea();
 				return ;
 			}
 			
@@ -157,6 +159,8 @@ public class GUIRecordFrame : GBaseGUIFrame
 			GGame_App.ms_Inst.CheckActiveNetwork();
 			if(GGame_App.ms_Inst.IsActiveNetwork() == false)
 			{
+				GUILayout.EndVertical();
+				GUILayout.EndArea();
 				return ;
 			}
 			
@@ -187,6 +191,8 @@ public class GUIRecordFrame : GBaseGUIFrame
 			GGame_App.ms_Inst.CheckActiveNetwork();
 			if(GGame_App.ms_Inst.IsActiveNetwork() == false)
 			{
+				GUILayout.EndVertical();
+				GUILayout.EndArea();
 				return ;
 			}
 			
