@@ -144,10 +144,9 @@ public class GUIResultFrame : GBaseGUIFrame
 			{
 				GDataLinkSys.ms_Inst.PlayGuiSound(2);
 				GGame_App.ms_Inst.CheckActiveNetwork();
-				// Returning here also skips EndVertical and EndArea below, leaving the GUILayout
-				// area open for this pass; the same applies to the other early returns in this
-				// block.
-				if(false == GGame_App.ms_Inst.IsActiveNetwork()) return ;
+				// Returning here ends the GUILayout groups first, as the other early returns in
+				// this block do; the string boxes below skip this pass.
+				if(false == GGame_App.ms_Inst.IsActiveNetwork()) { GUILayout.EndVertical(); GUILayout.EndArea(); return ; }
 				// iLogType 0 asks the Java side to log in and 1 to log out, matching the label
 				// chosen above.
 				GGame_App.ms_kJavaObject.Call("ProcGMSLogin", new object[] {iLogType});
@@ -158,11 +157,13 @@ public class GUIResultFrame : GBaseGUIFrame
 			{
 				GDataLinkSys.ms_Inst.PlayGuiSound(2);
 				GGame_App.ms_Inst.CheckActiveNetwork();
-				if(false == GGame_App.ms_Inst.IsActiveNetwork()) return ;
+				if(false == GGame_App.ms_Inst.IsActiveNetwork()) { GUILayout.EndVertical(); GUILayout.EndArea(); return ; }
 				if (false == GSaveGameData.ms_Inst.m_bSysLogin)
 				{
 					GCommonValues.swsValue = string.Format(GLocalLangMgr.ms_Inst.GetGameString(15));
 					GInfoStringBox.ms_Inst.SetString(GCommonValues.swsValue, 2f, true, null);
+					GUILayout.EndVertical();
+					GUILayout.EndArea();
 					return ;
 				}
 
@@ -177,11 +178,13 @@ public class GUIResultFrame : GBaseGUIFrame
 			{
 				GDataLinkSys.ms_Inst.PlayGuiSound(2);
 				GGame_App.ms_Inst.CheckActiveNetwork();
-				if(false == GGame_App.ms_Inst.IsActiveNetwork()) return ;
+				if(false == GGame_App.ms_Inst.IsActiveNetwork()) { GUILayout.EndVertical(); GUILayout.EndArea(); return ; }
 				if (false == GSaveGameData.ms_Inst.m_bSysLogin)
 				{
 					GCommonValues.swsValue = string.Format(GLocalLangMgr.ms_Inst.GetGameString(15));
 					GInfoStringBox.ms_Inst.SetString(GCommonValues.swsValue, 2f, true, null);
+					GUILayout.EndVertical();
+					GUILayout.EndArea();
 					return ;
 				}
 
