@@ -46,9 +46,9 @@ public class GGameNumberEffectComp : GBaseEffectDataSetComp
             Initialization();
         }
 
-        // N0 follows the current culture, so its separator or a minus sign may fall outside the
-        // switch.
-        m_strNumber = string.Format("{0}{1:N0}", cSpecialChar, lNumber);
+        // N0 in the invariant culture groups with ',', which has a sprite; a minus sign or a
+        // prefix other than '+' still falls outside the switch.
+        m_strNumber = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1:N0}", cSpecialChar, lNumber);
         int iIdx = 0;
         int iPreIdx = 0;
         float fVecX= 0.0f;
