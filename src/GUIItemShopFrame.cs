@@ -249,8 +249,8 @@ public class GUIItemShopFrame : GBaseGUIFrame
                 GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_ItemUseCue);
                 m_kCurFrame.m_bUpdateData = true;
 
-                // Clicking an empty slot skips the save by continuing the loop, which also skips
-                // the spacing for that slot.
+                // Clicking an empty slot skips the save by continuing the loop, after the spacing
+                // for that slot, so the layout keeps the same entries in every event.
                 switch (GCommonValues.iwsValue)
                 {
                     case 1:
@@ -261,6 +261,7 @@ public class GUIItemShopFrame : GBaseGUIFrame
                         GInventory.ms_Inst.ReleaseEquipmentItem(i, true);//釋放Item
                         break;
                     default:
+                        GUILayout.Space(20.0f);
                         continue;
 
                 }
@@ -548,7 +549,7 @@ public class GUIItemShopFrame : GBaseGUIFrame
     {//購買紀錄
         strDesc = string.Format("<{0}>\n\nPeriod of use\n {1} ~ {2}",
             kItemNode.m_strItemName,
-            kItemNode.m_kBuyDate.ToString("yyyy-MM-dd / hh:mm:ss:tt"),kItemNode.m_kExpirationDate.ToString("yyyy-MM-dd / hh:mm:ss tt"));
+            kItemNode.m_kBuyDate.ToString("yyyy-MM-dd / hh:mm:ss tt"),kItemNode.m_kExpirationDate.ToString("yyyy-MM-dd / hh:mm:ss tt"));
     }
 
     //-------
