@@ -468,9 +468,9 @@ public class GBlockManager
         m_IsLock = false;
         m_IsEnableCatch = true;
 
-        // Example: column 2 times eBlockSize 60 gives the render x of 180.
+        // Example: column 2 times eBlockSize 60 gives the render x of 120.
         m_iSelectedColumn       = 2;
-        m_fSelectRenderColumn   = 180f;
+        m_fSelectRenderColumn   = 120f;
 
         m_IsFreezeBlock         = false;
         m_fFreezeBlockTime      = 0f;
@@ -882,7 +882,7 @@ public class GBlockManager
 
     /// <summary>
     /// Restarts the round in place. Regen is rescheduled first, then the grid, pocket, queues and
-    /// level are cleared.
+    /// level are cleared, and regen takes the interval of the level's stage 1.
     /// </summary>
     public void ResetStart()
     {
@@ -903,6 +903,7 @@ public class GBlockManager
         }
 
         m_kGameLevelInfo.ResetData();
+        m_kGameLevelInfo.CalculationRegenSpeed(m_kGameLevelInfo.m_iCurStage);
 
         m_akBlockStatucRC.Clear();
 
@@ -1954,8 +1955,8 @@ public class GBlockManager
                     m_iNewIndexRow = (int)((eBlockOrgY - m_kwVec3.y) / eBlockSize);
 
                     // A freeup block becomes visible only when it enters row 0, since it starts
-                    // above the screen.
-                    if(m_iNewIndexRow == 0)
+                    // above the screen; shown once, on the frame it enters, with one callback.
+                    if(m_iNewIndexRow == 0 && kCrowdModel.activeSelf == false)
                     {
                         // 로우가 0일때 블럭화면상에 표시
                         kCrowdModel.SetActive(true);

@@ -76,12 +76,19 @@ public class MainGameTests
 		p.Run("wait 1.5");
 		Assert.Equal("FABAD3FA", Row(4));
 		Assert.Equal("?FFAAFFF", Row(7));
+		// At stage 80 a row comes every 4.2 s; a round restarted in place is at stage 1's pace.
+		for (int i = 1; i < 80; ++i) GBlockManager.ms_Inst.ProcessNextStage(1000);
+		GBlockManager.ms_Inst.ResetStart();
+		p.Run("wait 5");
+		Assert.Equal("........", Row(7));
 	}
 
 	[Fact]
 	public void ATouchMovesTheCatcherAndTheRopeToItsColumn()
 	{
 		Player p = Play();
+		// Before any touch column 2 is the selected one, and its rope hangs there.
+		Assert.Contains("LopeHead(Clone) (120, -460, 0)", p.Run("scene"));
 		string scene = p.Run("touch down 250 400", "scene");
 		Assert.Contains("KiKi (240, 0, 0)", scene);
 		Assert.Contains("ActiveColumn (240, 0, 0)", scene);
