@@ -376,7 +376,7 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		GCrowdSystem.sRelease();
-		GCrowdSystem.sCreateInstance(1);
+		GCrowdSystem.sCreateInstance(2);
 		try
 		{
 			GCrowdSystem kCrowd = GCrowdSystem.ms_Inst;
@@ -401,26 +401,8 @@ public class FrameworkTests
 			Assert.Equal(new Vector3(2, 3, 0), kRag.transform.position);
 			Assert.True(kCrowd.ActiveCrowd(0, ref kNode3));
 			Assert.Same(kModel, kCrowd.GetCrowdModel(ref kNode3, false));
-		}
-		finally { GCrowdSystem.sRelease(); }
-	}
 
-	[Fact]
-	public void CrowdResetHidesTheModelsAndPassesOverEmptySlots()
-	{
-		Host.Reset();
-		GCrowdSystem.sRelease();
-		GCrowdSystem.sCreateInstance(2);
-		try
-		{
-			GCrowdSystem kCrowd = GCrowdSystem.ms_Inst;
-			GameObject kBlock = Host.MakePrefab(new GameObject("Block"));
-			kBlock.AddComponent<GCrowdNodeComp>();
-			Assert.True(kCrowd.CreateCrowd(0, kBlock, null, 2));
-			GCrowdSystem.stUseCrowdNode kNode = new GCrowdSystem.stUseCrowdNode();
-			kCrowd.InitCrowdNode(ref kNode, false);
-			Assert.True(kCrowd.ActiveCrowd(0, ref kNode));
-			GameObject kModel = kCrowd.GetCrowdModel(ref kNode, false);
+			// A reset hides the models and passes over slot 1, never created.
 			kModel.SetActive(true);
 			kCrowd.ResetData();
 			Assert.False(kModel.activeSelf);
