@@ -204,8 +204,8 @@ public class GGameDataDB
     }
 
     /// <summary>
-    /// Only m_kWeaponDB is created in Create; the monster and etc tables must be created before
-    /// their Set or Get methods run.
+    /// Only m_kWeaponDB and m_kEtcDB are created in Create; the monster table must be created
+    /// before its Set or Get methods run.
     /// </summary>
     public System.Collections.Hashtable 		m_kMonsterDB;
     public System.Collections.Hashtable 		m_kWeaponDB;
@@ -238,10 +238,12 @@ public class GGameDataDB
     #region ___common_method_chunk_____________________________________________
     public void Create()
     {
-        // Only the weapon table is built at startup; the suits, monster and etc tables are left
+        // The weapon and etc tables are built at startup; the suits and monster tables are left
         // unfilled here.
         m_kWeaponDB = new System.Collections.Hashtable();
         SetWeaponDBInfo();
+        m_kEtcDB = new System.Collections.Hashtable();
+        SetEtcDBInfo();
     }
 
 

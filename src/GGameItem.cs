@@ -44,15 +44,15 @@ public class GGameItem
 
     public static void sGenGameItem(ref stGameItem kGameItem, int iID)
     { 
-        // Both Weapon and Etc types go to sGenWeaponGameItem, which forces the type to Weapon and
-        // reads the weapon table. Suits and any other type fall through with no change.
+        // Weapon types read the weapon table and Etc types the etc table. Suits and any other type
+        // fall through with no change.
         switch (kGameItem.eItemType)
         { 
             case GGameDataDB.eItemType.eType_Weapon:
                 GGameItem.sGenWeaponGameItem(ref kGameItem, iID);
             break;
             case GGameDataDB.eItemType.eType_Etc:
-                GGameItem.sGenWeaponGameItem(ref kGameItem, iID);
+                GGameItem.sGenEtcGameItem(ref kGameItem, iID);
             break;
         }
     }

@@ -86,6 +86,15 @@ public class SaveDataTests
 	}
 
 	[Fact]
+	public void AnEtcRecordIsReadFromTheEtcTableAndStaysEtc()
+	{
+		Trips.MenuWithSave(Game.NewData(), Trips.Save.Replace("BuyItem_0&2&3&", "BuyItem_0&3&2&"));
+		GGameItem.stGameItem kItem = ((GSaveGameData.GBuyItemNode)GSaveGameData.ms_Inst.m_kBuyItemList["BuyItem_0"]).m_kGameItem;
+		Assert.Equal(GGameDataDB.eItemType.eType_Etc, kItem.eItemType);
+		Assert.Equal("Time+60", kItem.m_kEtc.m_strName);
+	}
+
+	[Fact]
 	public void Version1StoreIsReadAndRewrittenAs2()
 	{
 		// Version 1.0 has no language field: the bought items follow the free bombs.
