@@ -184,6 +184,7 @@ public class GAnimTreeSystem
         pkNode.vCreate();
 
         m_kNodeList.Add(kName.ToLower(),pkNode);
+        m_kNodeListSeq.Add(pkNode);
 
         return  pkNode;
     }
@@ -232,6 +233,10 @@ public class GAnimTreeSystem
         {
             pkParentNode.vAddChild(kChildNode);
         }
+
+        // A list releases its own children, so a node it holds leaves the release sequence.
+        if(pkParentNode     is  GAnimNodeBlendList)
+            m_kNodeListSeq.Remove(kChildNode);
 
         if(pkParentNode.m_iSelecteIndex     <   0)
         {
