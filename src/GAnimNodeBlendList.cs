@@ -80,7 +80,7 @@ public class GAnimNodeBlendList : GAnimNodeBlendByBase
 		if (m_kChildNode == null) return;
 
 		// 범위를 초과했는지?
-		if ( iSel >= 0 && iSel < (int)m_kChildNode.Count)
+		if ( iSel >= 0 && iSel < m_kChildNode.Count)
 		{
 			if (m_IsRandAnim)
 			{
@@ -104,7 +104,7 @@ public class GAnimNodeBlendList : GAnimNodeBlendByBase
 		if (m_kChildNode == null) return null;
 		
 		// 범위를 초과했는지?
-		if ( iSel >= 0 && iSel < (int)m_kChildNode.Count)
+		if ( iSel >= 0 && iSel < m_kChildNode.Count)
 		{
 			// Returns null when the index is out of range or the list is not created yet.
 			return m_kChildNode[iSel] as GAnimNodeBlendByBase;

@@ -82,7 +82,7 @@ public class GJoystick : MonoBehaviour
 	//---------------------------------------------------------
 	private	void	SetupDataToGuiTexture()
 	{
-		m_kGuiTexture		= (GUITexture)gameObject.guiTexture;
+		m_kGuiTexture		= gameObject.guiTexture;
 		if (m_kGuiTexture == null ) {		Debug.Log("GError::GJoystick::조이스틱 텍스춰가 없습니다."); }
 		
 		m_rcDefault				= m_kGuiTexture.pixelInset;	//(-50, 60, 125, 125)	

@@ -36,7 +36,7 @@ public class GMinePlayerCtrlComp : GPlayerObjectComp
 	/// <summary>
 	/// Filled from a Vector2 difference on touch-up, so z stays zero and only y decides the swipe.
 	/// </summary>
-	Vector3				m_kDeltaPos = (Vector2)Vector2.zero;
+	Vector3				m_kDeltaPos = Vector2.zero;
 
 	/// <summary>
 	/// Starts true to match the idle animation played in Start, so the first frame only replays on
