@@ -282,7 +282,7 @@ public class GBaseWeaponBuletMGR
         // finishes.
         m_wkBlastNode.m_iBulletLicense = kBulletNode.m_iBulletLicense;
 
-        m_wkBlastNode.m_kBulletEffect = GWeapon.stWeaponDataStr.sGetBulletEffect(ref m_wkPlayerObjClass.m_kActiveWeapon, 2, m_wkBlastNode.m_usEffSet, m_wkBlastNode.m_iBulletLicense);
+        m_wkBlastNode.m_kBulletEffect = GWeapon.stWeaponDataStr.sGetBulletEffect(ref m_wkPlayerObjClass.m_kActiveWeapon, GWeapon.eEffType_Blast, m_wkBlastNode.m_usEffSet, m_wkBlastNode.m_iBulletLicense);
 
         if (m_wkBlastNode.m_kBulletEffect == null)
             goto ErrorExit;
@@ -464,7 +464,7 @@ public class GBaseWeaponBuletMGR
                 goto GFAIL;
             }
 
-            m_wkDirBulletNode.m_kBulletEffect = GWeapon.stWeaponDataStr.sGetBulletEffect (ref m_wkPlayerObjClass.m_kActiveWeapon, 1, m_wkDirBulletNode.m_usEffSet, m_wkDirBulletNode.m_iBulletLicense );
+            m_wkDirBulletNode.m_kBulletEffect = GWeapon.stWeaponDataStr.sGetBulletEffect (ref m_wkPlayerObjClass.m_kActiveWeapon, GWeapon.eEffType_Bullet, m_wkDirBulletNode.m_usEffSet, m_wkDirBulletNode.m_iBulletLicense );
             if(m_wkDirBulletNode.m_kBulletEffect == null)
             {
                 m_kDirLicenseKey.AddUseLicenseKey(m_iUseDirBullet);
