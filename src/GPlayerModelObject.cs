@@ -95,7 +95,7 @@ public class GPlayerModelObject : GBaseModelObject
         GWeapon.stWeaponDataStr.sCreate(ref m_kSubWeaponData);
         m_kBulletLicenseKey = new GLicenseKeyINT();
         m_kBulletLicenseKey.Create();
-        m_kBulletLicenseKey.CreateLicenseKey(25);
+        m_kBulletLicenseKey.CreateLicenseKey(GWeapon.eEff_Max_BulletCnt);
 
         m_kSurroundPlayerList = new Hashtable();
         m_kAreaStatus = new GBitOperator();
