@@ -120,7 +120,7 @@ public class GAnimNodeBlendPerBone : GAnimNodeBlendByBase
         {
             // Going back to the base child stops the copy's animation and fades the paired bones
             // from the copy's pose to the snapshot; fBlendTime is not used here.
-            case    0:
+            case    (int)eChildNode.eOneBaseChild:
                 m_kSeletone.animation.Stop();
 
                 m_eSelChildStatus   =   eChildNode.eOneBaseChild;
@@ -129,7 +129,7 @@ public class GAnimNodeBlendPerBone : GAnimNodeBlendByBase
                 break;
             // Switching to the division child snaps straight to copying rotations, with no
             // fade-in.
-            case    1:
+            case    (int)eChildNode.eDiviBoneChild:
                 m_eSelChildStatus   =   eChildNode.eDiviBoneChild;
                 m_eFadeMtSeq        =   eFadeMotion.eFade_Loop;
                 break;

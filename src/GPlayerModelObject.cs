@@ -255,9 +255,9 @@ public class GPlayerModelObject : GBaseModelObject
 
         // Child 0 of the split-bone node turns upper-body motion off and child 1 turns it on.
         if (!bAccptUpperMotion)
-            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, 0, 0.1f);
+            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, (int)GAnimNodeBlendPerBone.eChildNode.eOneBaseChild, 0.1f);
         else
-            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, 1, 0.1f);
+            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, (int)GAnimNodeBlendPerBone.eChildNode.eDiviBoneChild, 0.1f);
         m_kAnimTreeComp.m_kCtrlDivBone.vNextActiveWork();
     }
     /// <summary>
