@@ -111,8 +111,7 @@ public class GAnimNodeBlendPerBone : GAnimNodeBlendByBase
 
             if(pkBone    !=  null)
             {
-                Quaternion  kRotate =   pkBone.rotation;
-                m_kTargetBlendPoseList.Add(kRotate);
+                m_kTargetBlendPoseList.Add(pkBone.rotation);
             }
         }
 
