@@ -124,11 +124,11 @@ public class GNavAgentSys
 	/// <summary>
 	/// 현재 이동상태 여부를 알려줍니다.
 	/// </summary>
-	public void SetMoveing( bool b )
+	public void SetMoveing( bool bMoving )
 	{
-		m_isMoving						= b;
-		m_kNavAgent.updatePosition		= b;
-		m_kNavAgent.updateRotation		= b;
+		m_isMoving						= bMoving;
+		m_kNavAgent.updatePosition		= bMoving;
+		m_kNavAgent.updateRotation		= bMoving;
 	}
 
 
