@@ -223,14 +223,14 @@ public class GMinePlayerCtrlComp : GPlayerObjectComp
 	void CalMineSpritePos(float fX)
 	{
 		GBlockManager.ms_Inst.CalSelectColumnTransform(fX);
-		Vector3	vTmpVec3 = kMineSprite.transform.position;
-		Vector3	vTmpVec32 = m_kActiveColumn.transform.position;
+		Vector3	vMineSpritePos = kMineSprite.transform.position;
+		Vector3	vActiveColumnPos = m_kActiveColumn.transform.position;
 
-		vTmpVec3.x = GBlockManager.ms_Inst.m_fSelectRenderColumn;
-		kMineSprite.transform.position = vTmpVec3;
+		vMineSpritePos.x = GBlockManager.ms_Inst.m_fSelectRenderColumn;
+		kMineSprite.transform.position = vMineSpritePos;
 
-		vTmpVec32.x = GBlockManager.ms_Inst.m_fSelectRenderColumn;
-		m_kActiveColumn.transform.position = vTmpVec32;
+		vActiveColumnPos.x = GBlockManager.ms_Inst.m_fSelectRenderColumn;
+		m_kActiveColumn.transform.position = vActiveColumnPos;
 
 		GBlockManager.ms_Inst.CalRenderLopePosition();
 		GBlockManager.ms_Inst.CheckEnableCatchBlockStatus();
