@@ -95,7 +95,7 @@ public class GPlayerModelObject : GBaseModelObject
         GWeapon.stWeaponDataStr.sCreate(ref m_kSubWeaponData);
         m_kBulletLicenseKey = new GLicenseKeyINT();
         m_kBulletLicenseKey.Create();
-        m_kBulletLicenseKey.CreateLicenseKey(25);
+        m_kBulletLicenseKey.CreateLicenseKey(GWeapon.eEff_Max_BulletCnt);
 
         m_kSurroundPlayerList = new Hashtable();
         m_kAreaStatus = new GBitOperator();
@@ -255,9 +255,9 @@ public class GPlayerModelObject : GBaseModelObject
 
         // Child 0 of the split-bone node turns upper-body motion off and child 1 turns it on.
         if (!bAccptUpperMotion)
-            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, 0, 0.1f);
+            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, (int)GAnimNodeBlendPerBone.eChildNode.eOneBaseChild, 0.1f);
         else
-            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, 1, 0.1f);
+            m_kAnimTreeComp.m_kAnimTree.ActiveChildIndex(m_kAnimTreeComp.m_kCtrlDivBone, (int)GAnimNodeBlendPerBone.eChildNode.eDiviBoneChild, 0.1f);
         m_kAnimTreeComp.m_kCtrlDivBone.vNextActiveWork();
     }
     /// <summary>
