@@ -14,7 +14,7 @@ public class GInput
 	public ePickTarget	m_ePickTarget;
 	public GameObject	m_kPickGo;	//조이스틱에 대한 피킹이 아닌 것.
 	public Collider2D	m_kPickCollider2D;
-	public static Quaternion	ms_fRotateJoystic;
+	public static Quaternion	ms_kRotateJoystic;
 
 	private static GInput ms_Instance = null;
 	public static GInput ms_Inst	{	get {	return	ms_Instance;	}	}
@@ -24,7 +24,7 @@ public class GInput
 	public static RaycastHit[] ms_akwHit = null;
 	public static Vector2 m_kwVec2	= Vector2.zero;
 
-	private KeyCode[]	m_iConvertMouseButtonToKeyCode;
+	private KeyCode[]	m_aeConvertMouseButtonToKeyCode;
 
 	//---------------------------------------------------------
 	public static void sCreateInstance()
@@ -49,10 +49,10 @@ public class GInput
 	{
 		ms_Instance.m_abPress	= new bool[(int)eKey.eMaxKey];
 
-		m_iConvertMouseButtonToKeyCode = new KeyCode[3];
-		m_iConvertMouseButtonToKeyCode[0] = KeyCode.Mouse0;
-		m_iConvertMouseButtonToKeyCode[1] = KeyCode.Mouse1;
-		m_iConvertMouseButtonToKeyCode[2] = KeyCode.Mouse2;
+		m_aeConvertMouseButtonToKeyCode = new KeyCode[3];
+		m_aeConvertMouseButtonToKeyCode[0] = KeyCode.Mouse0;
+		m_aeConvertMouseButtonToKeyCode[1] = KeyCode.Mouse1;
+		m_aeConvertMouseButtonToKeyCode[2] = KeyCode.Mouse2;
 
 		Initialization();
 	}
@@ -85,7 +85,7 @@ public class GInput
 	//---------------------------------------------------------
 	public bool IsPressMouseButton(int iButton)
 	{
-		KeyCode	eKey = m_iConvertMouseButtonToKeyCode[ iButton ];
+		KeyCode	eKey = m_aeConvertMouseButtonToKeyCode[ iButton ];
 
 		if(Input.GetMouseButtonDown(iButton) || m_abPress[(int)eKey])	{	m_abPress[(int)eKey] = true;	}
 		if(Input.GetMouseButtonUp(iButton) && m_abPress[(int)eKey])		{	m_abPress[(int)eKey] = false;	}
