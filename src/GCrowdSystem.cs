@@ -60,9 +60,9 @@ public class GCrowdSystem
     }
 
     // Scene이 변경 될 때 Crowd Model의 삭제 여부 설정
-    public void SetSceneLoadDestroy(bool b)
+    public void SetSceneLoadDestroy(bool IsDestroy)
     {
-        this.IsSceneLoadDeleteModel = b;
+        this.IsSceneLoadDeleteModel = IsDestroy;
     }
 
     // 객체의 시퀀스 초기화

@@ -93,7 +93,7 @@ public class GInput
 	}
 
 	//---------------------------------------------------------
-	public void SetPressStatus( KeyCode eKey, bool b )	{	m_abPress[(int)eKey] = b;	}
+	public void SetPressStatus( KeyCode eKey, bool bPress )	{	m_abPress[(int)eKey] = bPress;	}
 	
 	//---------------------------------------------------------
 	public static bool	sCalRayCast( ref Ray kRay, float fChekDis, ref RaycastHit kFindHit )
