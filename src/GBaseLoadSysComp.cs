@@ -162,12 +162,12 @@ public class GBaseLoadSysComp : MonoBehaviour {
     /// </summary>
     public void CalFadeColor()
     {
-        Material    Frame   =    m_kFadePlane.transform.renderer.material;
+        Material    kFadeMaterial   =    m_kFadePlane.transform.renderer.material;
 
         m_kFadeColor.r  =   1.0f;
         m_kFadeColor.g  =   1.0f;
         m_kFadeColor.b  =   1.0f;
-        m_kFadeColor.a  =   1.0f - Frame.GetFloat("_CtrlAlpha");
+        m_kFadeColor.a  =   1.0f - kFadeMaterial.GetFloat("_CtrlAlpha");
     }
 
 

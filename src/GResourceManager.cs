@@ -177,14 +177,14 @@ public class GResourceManager
         if (!m_kResDataList.ContainsKey(kObjectName))
             return null;
 
-        GameObject kSestObject = (GameObject)m_kResDataList[kObjectName];
-        if (kSestObject == null)
+        GameObject kResObject = (GameObject)m_kResDataList[kObjectName];
+        if (kResObject == null)
         {
             Debug.Log("Null Res Name: " + kObjectName);
             return kObject;
         }
         // Every hit instantiates a new copy named with _CloneRes, which the caller owns.
-        kObject = Object.Instantiate(kSestObject) as GameObject;
+        kObject = Object.Instantiate(kResObject) as GameObject;
         kObject.name = kObjectName + "_CloneRes";
         return kObject;
     }
