@@ -8,9 +8,7 @@ public class GAnimationComparered : IComparer<Animation>
 {
     public int Compare(Animation kAnim1, Animation kAnim2)
     {
-        float fLength = kAnim1.clip.length; 
-
-        return kAnim2.clip.length.CompareTo(fLength);
+        return kAnim2.clip.length.CompareTo(kAnim1.clip.length);
     
     }
 }

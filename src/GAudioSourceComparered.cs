@@ -8,9 +8,7 @@ public class GAudioSourceComparered : IComparer<AudioSource>
 {
     public int Compare(AudioSource kSrc1, AudioSource kSrc2)
     {
-        float fLength = kSrc1.clip.length;
-
-        return kSrc2.clip.length.CompareTo(fLength);
+        return kSrc2.clip.length.CompareTo(kSrc1.clip.length);
 
     }
 }

@@ -56,16 +56,12 @@ public class GBaseWWWObjectComp : MonoBehaviour
 	/// </summary>
 	public string GetText()
 	{
-		string strResult = string.Empty;
-
 		byte[] utfBytes = System.Text.Encoding.UTF8.GetBytes( m_kWWW.text.ToString() );
 		string UtfString = System.Convert.ToBase64String( utfBytes );
 
 		byte[] ansiBytes = System.Convert.FromBase64String( UtfString );
 
-		strResult = System.Text.Encoding.UTF8.GetString( ansiBytes );
-
-		return strResult;
+		return System.Text.Encoding.UTF8.GetString( ansiBytes );
 	}
 
 }

@@ -92,9 +92,7 @@ public class GLicenseKeyINT
         if (!IsUseLicenseKey())
             return -1;
 
-        int iKey = m_lkLicenseKey.Pop();
-
-        return iKey;
+        return m_lkLicenseKey.Pop();
     }
 
     /// <summary>

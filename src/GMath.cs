@@ -43,8 +43,7 @@ public class GMath {
 	/// </summary>
 	public static float sClamp_11( float fValue ){
 		if(fValue <= -1.0f || fValue >= 1.0f){
-			int i = (int)fValue;
-			fValue = i;
+			fValue = (int)fValue;
 		}		
 		return fValue;
 	}

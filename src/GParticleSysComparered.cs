@@ -9,9 +9,7 @@ public class GParticleSysComparered : IComparer<ParticleSystem>
 {
     public int Compare(ParticleSystem kPSys1, ParticleSystem kPSys2)
     {
-        float fLength = kPSys1.startLifetime;
-
-        return kPSys2.startLifetime.CompareTo(fLength);
+        return kPSys2.startLifetime.CompareTo(kPSys1.startLifetime);
 
     }
 }
