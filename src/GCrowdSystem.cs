@@ -196,7 +196,7 @@ public class GCrowdSystem
         for (int i = 0; i < iCreateCnt; i++)
         {
             #region 객체 생성
-            kWGameObject = Object.Instantiate(kModel as Object) as GameObject;
+            kWGameObject = Object.Instantiate(kModel) as GameObject;
             kWGameObject.SetActive(false);
             // The prefab must carry GCrowdNodeComp; its Awake reset to -1 runs on Instantiate, so
             // these indices are written after it.
