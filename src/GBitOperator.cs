@@ -63,7 +63,7 @@ public class GBitOperator
 	public uint GetBit()	{	return	m_uiBit;	}
 
 	//---------------------------------------------------------
-	public void SetupBit()	{	m_uiBit = 0xFFFFFFFF;	}
+	public void SetupBit()	{	m_uiBit = (uint)eBitOP.BIT_ALLSET;	}
 
 	//---------------------------------------------------------
 	public void ClearBit()	{	m_uiBit = 0x00000000;	}
