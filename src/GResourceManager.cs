@@ -8,9 +8,9 @@ public class GResourceManager
     public GResourceManager()
     {
     }
-    /// <userSum>
+    /// <summary>
     /// 인스턴스 변수
-    /// </userSum>
+    /// </summary>
     private static GResourceManager ms_Instance = null;
     public static GResourceManager ms_Inst
     {
@@ -24,9 +24,9 @@ public class GResourceManager
         ms_Instance.Create();
         return true;
     }
-    /// <userSum>
+    /// <summary>
     /// 인스턴스 변수 해제
-    /// </userSum>
+    /// </summary>
     public static void sRelease()
     {
         ms_Instance.Release();
@@ -58,10 +58,10 @@ public class GResourceManager
         m_kResDataList.Clear();
     }
 
-    /// <userSum>
+    /// <summary>
     /// Resources폴더에서 읽어들을 오브젝트 해시테이블에 넣은 상태로 가져옴
     /// 리소스 파일이름, 오브젝트,,,, 리턴값은 읽은 오브젝트
-    /// </userSum>
+    /// </summary>
     public GameObject CreateObject(string strPath, string strName)
     {//리턴값 오브젝트
         GameObject kObj = null;
@@ -137,11 +137,11 @@ public class GResourceManager
         return kObj;
     }
 
-    /// <userSum>
+    /// <summary>
     /// 게임오브젝트 로드하기 func : GameObject CreateObject(GameObject kResObject)
     /// kResObject : 로드할 오브젝트
     /// return : null은 근본없다.
-    /// </userSum>
+    /// </summary>
     public GameObject CreateObject(GameObject kResObject)
     {
         GameObject kObject = null;
@@ -164,11 +164,11 @@ public class GResourceManager
         return kObject;
     }
 
-    /// <userSum>
+    /// <summary>
     /// 게임오브젝트 받아오기 func : GameObject GetGameObject(string kObjectName)
     /// kObjectName : 받아올 오브젝트 이름
     /// return : Hashtable에 없으면 null 반환
-    /// </userSum>
+    /// </summary>
     public GameObject GetGameObject(string kObjectName)
     {
         GameObject kObject = null;
@@ -189,11 +189,11 @@ public class GResourceManager
         return kObject;
     }
 
-    /// <userSum>
+    /// <summary>
     /// 메모리 상주에 등록하기 func : void RegisterObject(string kObjName, GameObject kObject)
     /// kObjName : 등록할 오브젝트 이름
     /// return: void 로드하는게 아니고 등록만 하는 눔..
-    /// </userSum>
+    /// </summary>
     public void RegisterObject(string kObjName, GameObject kObject)
     {
         // The first registration wins while its object lives; a destroyed one is replaced.
@@ -202,11 +202,11 @@ public class GResourceManager
 
         m_kResDataList[kObjName] = kObject;
     }
-    /// <userSum>
+    /// <summary>
     /// 리소스파일에서 오브젝트 삭제하기 - 오브젝트 파괴 func : void DeleteObject(string kObjName)
     /// kObjName : string형 오브젝트 파괴
     /// return : void
-    /// </userSum>
+    /// </summary>
     public void DeleteObject(string kObjName)
     {
         GameObject kObject = null;
