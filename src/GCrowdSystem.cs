@@ -60,9 +60,9 @@ public class GCrowdSystem
     }
 
     // Scene이 변경 될 때 Crowd Model의 삭제 여부 설정
-    public void SetSceneLoadDestroy(bool b)
+    public void SetSceneLoadDestroy(bool IsDestroy)
     {
-        this.IsSceneLoadDeleteModel = b;
+        this.IsSceneLoadDeleteModel = IsDestroy;
     }
 
     // 객체의 시퀀스 초기화
@@ -196,7 +196,7 @@ public class GCrowdSystem
         for (int i = 0; i < iCreateCnt; i++)
         {
             #region 객체 생성
-            kWGameObject = Object.Instantiate(kModel as Object) as GameObject;
+            kWGameObject = Object.Instantiate(kModel) as GameObject;
             kWGameObject.SetActive(false);
             // The prefab must carry GCrowdNodeComp; its Awake reset to -1 runs on Instantiate, so
             // these indices are written after it.
