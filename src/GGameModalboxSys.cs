@@ -104,7 +104,7 @@ public void OpenModalBox(eModalWndID eWndID , CallBack_ExcuteModalFunc fpFunc)
 public void CloseModalBox()
 {
 	// 사운드 관리자에게 의뢰 
-	GDataLinkSys.ms_Inst.PlayGuiSound(2);
+	GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 
 	// 게임 재게 
 	GGame_App.ms_Inst.SetGameTime("1");

@@ -193,7 +193,7 @@ public class GUIMainGameFrame : GBaseGUIFrame
 
 			if(GUI.Button(new Rect(410,746,50,50), string.Empty, m_kPauseButtonStyle))
 			{
-				GDataLinkSys.ms_Inst.PlayGuiSound(2);
+				GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 				// The pause window is drawn through the callback ExcutePauseFunc, which the modal
 				// system calls.
 				GGameModalboxSys.ms_Inst.OpenModalBox(GGameModalboxSys.eModalWndID.eGamePauseID, this.ExcutePauseFunc);	
@@ -261,7 +261,7 @@ public class GUIMainGameFrame : GBaseGUIFrame
 		
 		if( GUILayout.Button("MainMenu", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			GGameModalboxSys.ms_Inst.CloseModalBox();
 			m_kApp.AllStopMusic();
 			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu");
@@ -270,7 +270,7 @@ public class GUIMainGameFrame : GBaseGUIFrame
 		
 		if( GUILayout.Button("ExitGame", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			GGame_App.ms_kJavaObject.Call("ProcessExitGame");
 		}
 		

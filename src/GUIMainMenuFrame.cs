@@ -68,7 +68,7 @@ public class GUIMainMenuFrame : GBaseGUIFrame
 		// is switched so it lasts across runs.
 		if(GUI.Button(new Rect(360,105.5f,60,60), GLocalLangMgr.ms_Inst.ToString(), m_kSwitchLangStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			GLocalLangMgr.ms_Inst.SwitchLanguage();
 			GSaveGameData.ms_Inst.SaveLocalLanguage();
 		}
@@ -81,7 +81,7 @@ public class GUIMainMenuFrame : GBaseGUIFrame
 		
 		if( GUILayout.Button("StartGame", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 
 			// A stored record stage above zero means a saved run exists, so the player is asked
 			// whether to continue; otherwise a new game goes straight to the item shop.
@@ -104,28 +104,28 @@ public class GUIMainMenuFrame : GBaseGUIFrame
 		
 		if( GUILayout.Button("Record", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Record, "Record");
 		}
 		GUILayout.Space(20);
 
 		if( GUILayout.Button("ItemShop", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_ItemShop, "ItemShop");
 		}
 		GUILayout.Space(20);
 
 		if( GUILayout.Button("HowToPlay", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Tutorial, "Tot");
 		}
 		GUILayout.Space(20);
 		
 		if( GUILayout.Button("ExitGame", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			GGame_App.ms_kJavaObject.Call("ProcessReback", 0);
 		}
 

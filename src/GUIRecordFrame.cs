@@ -96,7 +96,7 @@ public class GUIRecordFrame : GBaseGUIFrame
 	{
 		if(GUI.Button(new Rect(360,103,80,60), string.Empty, m_kRebackButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu");
 		}
 
@@ -133,7 +133,7 @@ public class GUIRecordFrame : GBaseGUIFrame
 		}
 		if( GUILayout.Button(strRealMsg, m_kGoogleLoginButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			// 네트워크 연결 됬는지 봐야 한다.
 			GGame_App.ms_Inst.CheckActiveNetwork();
 			// The early return ends the layout groups first; the string boxes skip this pass.
@@ -153,7 +153,7 @@ public class GUIRecordFrame : GBaseGUIFrame
 		
 		if( GUILayout.Button("Ranking", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			
 			// 네트워크 연결 됬는지 봐야 한다.
 			GGame_App.ms_Inst.CheckActiveNetwork();
@@ -185,7 +185,7 @@ public class GUIRecordFrame : GBaseGUIFrame
 		
 		if( GUILayout.Button("Achievements", m_kMainMenuButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			
 			// 네트워크 연결 됬는지 봐야 한다.
 			GGame_App.ms_Inst.CheckActiveNetwork();

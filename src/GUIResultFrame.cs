@@ -115,7 +115,7 @@ public class GUIResultFrame : GBaseGUIFrame
 		// re back
 		if(GUI.Button(new Rect(360f, 103f, 80f, 60f), string.Empty, m_kRebackButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_MainMenu, "MainMenu", string.Empty);
 		}
 		GCommonValues.swsValue = string.Format("{0}", GPlayerLevelMgr.ms_Inst.m_iCurrentLevel);
@@ -142,7 +142,7 @@ public class GUIResultFrame : GBaseGUIFrame
 
 			if (GUILayout.Button(strLoginName, m_kGoogleLoginButStyle))
 			{
-				GDataLinkSys.ms_Inst.PlayGuiSound(2);
+				GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 				GGame_App.ms_Inst.CheckActiveNetwork();
 				// Returning here ends the GUILayout groups first, as the other early returns in
 				// this block do; the string boxes below skip this pass.
@@ -155,7 +155,7 @@ public class GUIResultFrame : GBaseGUIFrame
 			GUILayout.Space(20f);
 			if (GUILayout.Button("Ranking", m_kMainMenuButStyle))
 			{
-				GDataLinkSys.ms_Inst.PlayGuiSound(2);
+				GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 				GGame_App.ms_Inst.CheckActiveNetwork();
 				if(false == GGame_App.ms_Inst.IsActiveNetwork()) { GUILayout.EndVertical(); GUILayout.EndArea(); return ; }
 				if (false == GSaveGameData.ms_Inst.m_bSysLogin)
@@ -176,7 +176,7 @@ public class GUIResultFrame : GBaseGUIFrame
 			GUILayout.Space(20f);
 			if (GUILayout.Button("Achievements", m_kMainMenuButStyle))
 			{
-				GDataLinkSys.ms_Inst.PlayGuiSound(2);
+				GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 				GGame_App.ms_Inst.CheckActiveNetwork();
 				if(false == GGame_App.ms_Inst.IsActiveNetwork()) { GUILayout.EndVertical(); GUILayout.EndArea(); return ; }
 				if (false == GSaveGameData.ms_Inst.m_bSysLogin)

@@ -50,7 +50,7 @@ public class GUITutorialFrame : GBaseGUIFrame
 		// re back
 		if(GUI.Button(new Rect(390f, 5f, 80f, 60f), string.Empty, m_kRebackButStyle))
 		{
-			GDataLinkSys.ms_Inst.PlayGuiSound(2);
+			GDataLinkSys.ms_Inst.PlayGuiSound(Sound_define.eGUISnd_DefaultCUE);
 			GoMainMenu();
 		}
 	}
