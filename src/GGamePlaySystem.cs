@@ -542,7 +542,7 @@ public class GGamePlaySystem
 
             // Entering the last 16 seconds starts the warning sound once. The danger level acts as
             // a latch so the sound is not restarted every frame.
-            if ( m_fCanPlayTime < 16f && GBlockManager.ms_Inst.m_iOutsideDangerLevel == 0 )
+            if ( m_fCanPlayTime < GBlockManager.eDangerGameTime && GBlockManager.ms_Inst.m_iOutsideDangerLevel == 0 )
             {
                 GBlockManager.ms_Inst.m_iOutsideDangerLevel = 1 ;
                 GBlockManager.ms_Inst.PlayGameOverCountSound();
@@ -550,7 +550,7 @@ public class GGamePlaySystem
 
             // Time bonuses can lift the timer back above 16 s; this clears the latch and stops the
             // warning.
-            if ( m_fCanPlayTime >= 16f && GBlockManager.ms_Inst.m_iOutsideDangerLevel >= 1 )
+            if ( m_fCanPlayTime >= GBlockManager.eDangerGameTime && GBlockManager.ms_Inst.m_iOutsideDangerLevel >= 1 )
             {
                 GBlockManager.ms_Inst.m_iOutsideDangerLevel = 0 ;
                 GBlockManager.ms_Inst.StopGameOverCountSound();
