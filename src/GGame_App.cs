@@ -459,8 +459,8 @@ public class GGame_App : GBaseLoadSysComp
 				return;
 			}
 			
-			// Back is honoured only while eGameEndType is 0; after that the key is ignored here.
-			if(GGamePlaySystem.ms_Inst.eGameEndType == 0)
+			// Back is honoured only while eGameEndType is eGameEnd_None; later the key is ignored here.
+			if(GGamePlaySystem.ms_Inst.eGameEndType == GGamePlaySystem.GameEndType.eGameEnd_None)
 			{
 				// 시간 흐르게 하고,
 				SetGameTime("0");
