@@ -69,13 +69,13 @@ public class GMainGameFrame : GBaseFrame
 		GGamePlaySystem.ms_Inst.ResetData();
 
 		GGamePlaySystem.ms_Inst.m_kBlockHitComp = 
-			GGameSceneResComp.ms_Inst.akScreenEffect[1].GetComponent("GGameNumberEffectComp") as GGameNumberEffectComp;
+			GGameSceneResComp.ms_Inst.akScreenEffect[(int)GGameSceneResComp.EFF_IMG.eAddScore].GetComponent("GGameNumberEffectComp") as GGameNumberEffectComp;
 
 		GGamePlaySystem.ms_Inst.m_kAddCoinComp = 
-			GGameSceneResComp.ms_Inst.akScreenEffect[3].GetComponent("GGameNumberEffectComp") as GGameNumberEffectComp;
+			GGameSceneResComp.ms_Inst.akScreenEffect[(int)GGameSceneResComp.EFF_IMG.eAddCoinCritical].GetComponent("GGameNumberEffectComp") as GGameNumberEffectComp;
 
 		GGamePlaySystem.ms_Inst.m_kAddFreeItemComp = 
-			GGameSceneResComp.ms_Inst.akScreenEffect[4].GetComponent("GGameNumberEffectComp") as GGameNumberEffectComp;
+			GGameSceneResComp.ms_Inst.akScreenEffect[(int)GGameSceneResComp.EFF_IMG.eAddFreeItemCritical].GetComponent("GGameNumberEffectComp") as GGameNumberEffectComp;
 
 		GBlockManager.ms_Inst.ResetData();
 		GBlockPocket.ms_Inst.ResetData();
