@@ -25,8 +25,7 @@ using System.Collections;
 public class GInventory
 {
     /// <summary>
-    /// Capacity of the equipment list; InsertEquipmentItemFromBuyIitem checks a literal 3 instead,
-    /// so the two must be kept equal.
+    /// Capacity of the equipment list, checked by InsertEquipmentItemFromBuyIitem.
     /// </summary>
     public const int eMax_Slot = 3;
     
@@ -101,7 +100,7 @@ public class GInventory
     public bool InsertEquipmentItemFromBuyIitem(string strBuyItemKey, bool bPrint)
     { 
         // A full list refuses the insert before any node is looked up or changed.
-        if(m_kEquipmentSlot.Count >= 3)
+        if(m_kEquipmentSlot.Count >= eMax_Slot)
         {
             if (bPrint)
             {
