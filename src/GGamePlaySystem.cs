@@ -509,7 +509,7 @@ public class GGamePlaySystem
         GGame_App.ms_Inst.m_kGameMusic.NowStopMusic();
         // 100 is written as the record stage for a full clear and is also sent as the stage-100
         // achievement.
-        m_iRecordStage = 100 ;                          // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
+        m_iRecordStage = GBlockManager.eMaxStage ;      // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
         m_lRecordCoin = m_lCoin ;                      // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
         m_lRecordScore = m_lTotalScore ;                // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
 
@@ -518,7 +518,7 @@ public class GGamePlaySystem
         m_kClearGameStringBox.SetImage( GDataLinkSys.ms_Inst.akGuiTexture[1], new Rect( 0, 0, 480, 800 ), 
                                         8f, new GProcessTimeWorkSys.Callback_WorkFunc( this.GoResultFrame ) );
         GDataLinkSys.ms_Inst.PlayGuiSound( (int)GDataLinkSys.GUISOUND.eCheerSound );
-        UpdateChallengeToServer( 100 );
+        UpdateChallengeToServer( GBlockManager.eMaxStage );
         m_kPlayDateTime.Stop();
     }
 

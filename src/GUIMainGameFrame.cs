@@ -166,7 +166,7 @@ public class GUIMainGameFrame : GBaseGUIFrame
 		
 		
 		// 스테이지 정보 찍자.
-		GCommonValues.swsValue = string.Format("{0} / {1}", GBlockManager.ms_Inst.m_kGameLevelInfo.m_iCurStage, 100);
+		GCommonValues.swsValue = string.Format("{0} / {1}", GBlockManager.ms_Inst.m_kGameLevelInfo.m_iCurStage, GBlockManager.eMaxStage);
 		GUI.Box(new Rect(390,95,80,20), GCommonValues.swsValue, m_kStageInfoStyleShadow);
 		GUI.Box(new Rect(390,95,80,20), GCommonValues.swsValue, m_kStageInfoStyle);
 		

@@ -271,7 +271,7 @@ public class GUIRecordFrame : GBaseGUIFrame
 	private void SetStageBox()
 	{
 		// The stage total is fixed at 100, so a record stage of 12 shows "12 / 100".
-		string kstrTemp = string.Format("{0:d} / {1:d}", GGamePlaySystem.ms_Inst.m_iRecordStage, 100);
+		string kstrTemp = string.Format("{0:d} / {1:d}", GGamePlaySystem.ms_Inst.m_iRecordStage, GBlockManager.eMaxStage);
 		m_kResultStrBox2.m_strInfoRC.Set(25,471,430,55);
 		m_kResultStrBox2.SetString( kstrTemp, 1.0f, false);
 	}

@@ -240,7 +240,7 @@ public class GUIResultFrame : GBaseGUIFrame
 	private void SetStageBox()
 	{
 		// The stage is shown against a fixed total of 100, e.g. stage 37 reads "37 / 100".
-		string strResult = string.Format("{0:d} / {1:d}", GGamePlaySystem.ms_Inst.m_iRecordStage, 100);
+		string strResult = string.Format("{0:d} / {1:d}", GGamePlaySystem.ms_Inst.m_iRecordStage, GBlockManager.eMaxStage);
 		m_kResultStrBox2.m_strInfoRC.Set(25f, 471f, 430f, 55f);
 		m_kResultStrBox2.SetString(strResult, 1f, false, null);
 
