@@ -605,7 +605,7 @@ public class GGamePlaySystem
         float fLevelDurRate = 1f ;
         // Only the first six enum values are scaled by player level. With a level rate of 0.4, a
         // PlayA block gives 10 × 0.7 = 7 points.
-        if ( (int)eBlockType < 6 )
+        if ( (int)eBlockType < (int)GBlockManager.eBlockType.eType_P1000 )
         {
             fLevelDurRate = 0.5f + ( 0.5f * GPlayerLevelMgr.ms_Inst.m_fLevelRate );
             lNewScore = (long)( (float)lNewScore * fLevelDurRate );
