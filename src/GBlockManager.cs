@@ -2223,7 +2223,7 @@ public class GBlockManager
             
             m_kwVec3 = Vector3.zero;
             m_kwVec3.x = m_fSelectRenderColumn;
-            m_kwVec3.y = eBlockOrgY - ((int)iCnt * eBlockSize);
+            m_kwVec3.y = eBlockOrgY - (iCnt * eBlockSize);
 
             if(!IsBeginRender)
             {
@@ -2233,8 +2233,8 @@ public class GBlockManager
             }
             else
             {
-                m_akRenderLopeLine[(int)iCnt].SetActive(true);
-                m_akRenderLopeLine[(int)iCnt].transform.position = m_kwVec3;
+                m_akRenderLopeLine[iCnt].SetActive(true);
+                m_akRenderLopeLine[iCnt].transform.position = m_kwVec3;
             }
         }
     }

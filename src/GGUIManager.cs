@@ -121,8 +121,8 @@ public class GGUIManager
 		if(m_kMousePos.x != fX || m_kMousePos.y != fY)
 			m_kGuiCtrlBit.SetBit(GBitOperator.eBitOP.BIT_01);
 
-		m_kMousePos.x = Mathf.Clamp(fX,0,(float)Screen.width);
-		m_kMousePos.y = Mathf.Clamp(fY,0,(float)Screen.height);
+		m_kMousePos.x = Mathf.Clamp(fX,0,Screen.width);
+		m_kMousePos.y = Mathf.Clamp(fY,0,Screen.height);
 	}
 
 	// Cursor Method

@@ -357,7 +357,7 @@ public class GGamePlaySystem
                                             null );
         // Stage banner spans the full screen width at a fixed 320 px from the top with 80 px
         // height.
-        m_kGameStageBox.m_strInfoRC.Set( 0, 320, (float)Screen.width, 80f );
+        m_kGameStageBox.m_strInfoRC.Set( 0, 320, Screen.width, 80f );
     }
 
     public void SetGameStartType( GameStartType eGameType )
@@ -636,7 +636,7 @@ public class GGamePlaySystem
 
         // Integer division by 3. For example, 10 blocks give 3 × 0.97 = 2.91 s, still capped at 90
         // s.
-        AddPlayTime( ( (int)( iexpBlockCount / 3) ) * 0.97f );
+        AddPlayTime( ( iexpBlockCount / 3 ) * 0.97f );
 
         if ( iexpBlockCount >= 10 )
         {
@@ -660,7 +660,7 @@ public class GGamePlaySystem
         // example, 10 blocks give (long)(3 × 1.1) = 3 coins.
         if ( UnityEngine.Random.Range( 0, 2 ) % 10 == 0 || iexpBlockCount >= 10 )
         {
-            m_lGainCoin = (long)( (int)(iexpBlockCount / 3) * 1.1f );
+            m_lGainCoin = (long)( (iexpBlockCount / 3) * 1.1f );
         }
         if ( m_lGainCoin > 0 )
         {

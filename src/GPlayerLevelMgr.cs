@@ -120,7 +120,7 @@ class GPlayerLevelMgr
             {
                 // Each entry is cumulative: the level's own amount is added to the previous total.
                 // Level 1 adds 72 and level 70 adds 3300.
-                m_kLevelTable[i] = ulExpValue + (ulong)m_kLevelTable[(ulong)(i - 1)];	/// 다음 레벨에 도달하기 위한 누적 필요 경험치 
+                m_kLevelTable[i] = ulExpValue + (ulong)m_kLevelTable[i - 1];	/// 다음 레벨에 도달하기 위한 누적 필요 경험치 
             }
             else
             {
@@ -165,7 +165,7 @@ class GPlayerLevelMgr
             m_IsMaxLevel = true;	/// 최대 레벨 달성 유무
             m_fLevelRate = 1;		/// 전체 레벨 비율 = (현재 레벨 / 70) 
             m_fExpRate = 1;		/// 현재레벨에서 다음레벨까지의 경험치 비율
-            m_iCurrentLevel = (int)eMaxLevel; /// 현재 레벨 =  (int)70
+            m_iCurrentLevel = eMaxLevel; /// 현재 레벨 =  (int)70
             m_ulCurrentExpPoint = (ulong)m_kLevelTable[(ulong)eMaxLevel];	/// 경험치는 m_kLevelTable[ulong키값 70]
             return;
         }

@@ -172,7 +172,7 @@ public class GUIMainGameFrame : GBaseGUIFrame
 		
 		if(GBlockPocket.ms_Inst.m_iBlockCount > 0)
 		{
-			int iCount = (int)GBlockPocket.ms_Inst.m_iBlockCount;
+			int iCount = GBlockPocket.ms_Inst.m_iBlockCount;
 			
 			// The count follows the selected column, with a 10 pixel offset from
 			// m_fSelectRenderColumn.
