@@ -49,16 +49,16 @@ public class GUILogoFrame : GBaseGUIFrame
     //---------------------
     private void SetGUIDataInfo()
     {
-        // The image shows for 2 seconds, then GoMainMenu is called; the size uses the screen size
+        // The image shows for 2 seconds, then GoLogin is called; the size uses the screen size
         // read once, at set-up.
         m_kLogoBox.SetImage(m_kSceneResComp.m_kLogoBack,
-            new Rect(0, 0, Screen.width, Screen.height), 2.0f, GoMainMenu);
+            new Rect(0, 0, Screen.width, Screen.height), 2.0f, GoLogin);
     }
 
     /// <summary>
-    /// Despite the name, this loads the Login scene.
+    /// Loads the Login scene.
     /// </summary>
-    void GoMainMenu()
+    void GoLogin()
     {
         m_kApp.StartLoadding((int)GCommonDefine.eGAME_FRAME.eFrm_Login, "Login");
     }
