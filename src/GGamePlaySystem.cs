@@ -246,7 +246,7 @@ public class GGamePlaySystem
 
     public int              m_iMaxMonsterKill            ;
     public int              m_iMonsterKill               ;
-    public int              m_lTotalMonsterKill           ;
+    public int              m_iTotalMonsterKill           ;
 
     public int              m_iRank;//추가전투력(일종의 보너스 전투력)
 
@@ -345,7 +345,7 @@ public class GGamePlaySystem
         m_iMaxMonsterKill = 1 ;
         m_lTotalScore = 0 ;
         m_iMonsterKill = 0 ;
-        m_lTotalMonsterKill = 0 ;
+        m_iTotalMonsterKill = 0 ;
         m_iRank = 0 ;
         // Adding zero only applies the cap; the timer has already been set to the maximum on the
         // line above.
@@ -439,9 +439,9 @@ public class GGamePlaySystem
 	{
 		// Unlike CheckMaxStage and CheckMaxScore, this also overwrites the record when it returns
 		// true.
-		if(m_lTotalMonsterKill >m_lRecordKill )
+		if(m_iTotalMonsterKill >m_lRecordKill )
 		{
-			m_lRecordKill = m_lTotalMonsterKill;
+			m_lRecordKill = m_iTotalMonsterKill;
 			return true ;
 		}
 
