@@ -108,13 +108,13 @@ class GPlayerLevelMgr
 
             // The cubic part gives about 30 at level 1. From the level where x cubed plus 0.1
             // reaches 1, it stays at 300.
-            float temp0 = (float)(floatSubX * ulhalf);	/// x3 + 0.1 그래프 참조
+            float floatSubXExp = (float)(floatSubX * ulhalf);	/// x3 + 0.1 그래프 참조
             // The linear part is truncated to a whole number before it is added. At level 1 it is
             // 1/70 * 3000 = 42.857, which becomes 42, so the total is 72.
-            float temp1 = (float)(ulong)(floatBonus * (ulhalf * 10));	/// y = x 그래프 참조
-            float temp2 = temp0 + temp1;
+            float floatBonusExp = (float)(ulong)(floatBonus * (ulhalf * 10));	/// y = x 그래프 참조
+            float floatSumExp = floatSubXExp + floatBonusExp;
 
-            ulExpValue = (ulong)temp2;	/// 필요한 경험치
+            ulExpValue = (ulong)floatSumExp;	/// 필요한 경험치
 
             if (i > 1)
             {
