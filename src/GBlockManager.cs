@@ -942,7 +942,7 @@ public class GBlockManager
         int iTickIndex = -1;
         int iSpecialType = -1;
 
-        int iThiss            = 0;
+        int iThisType         = 0;
         int iThisPrevRow      = 0;
         int iThisPrevColumn   = 0;
         int iThisTickRand     = 0;
@@ -984,7 +984,7 @@ public class GBlockManager
             }
             else
             {
-                iThiss          = 0;
+                iThisType       = 0;
                 iThisPrevRow    = 0;       // 현재 Row 이전거 비교
                 iThisPrevColumn = 0;       // 현재 Row에서 이전 Col값 - 존재할 경우 있음.	
                 iThisTickRand   = 0;
@@ -1020,7 +1020,7 @@ public class GBlockManager
 
                 // Higher levels favour copying the left neighbour, and lower levels the colour
                 // above.
-                iThiss = (fThisCopmValue) > 0.5f ? iThisPrevColumn : iThisPrevRow;
+                iThisType = (fThisCopmValue) > 0.5f ? iThisPrevColumn : iThisPrevRow;
 
                 // iThisTickRand starts at 0, so these checks redraw only when a neighbour colour
                 // is 0. The redraw may still match.
@@ -1041,13 +1041,13 @@ public class GBlockManager
 
                 // A second level-weighted draw can replace the copied colour with the independent
                 // one.
-                iThiss = (fThisCopmValue) > 0.5f ? iThisTickRand : iThiss;
+                iThisType = (fThisCopmValue) > 0.5f ? iThisTickRand : iThisType;
             }
 
             switch(iCircleCondition)
             {
                 case 0:
-                    m_akBlockMaxtrix[eRegenBlockRow, iGenCol].m_eBlockType = (eBlockType)iThiss;
+                    m_akBlockMaxtrix[eRegenBlockRow, iGenCol].m_eBlockType = (eBlockType)iThisType;
                     break;
 
                 case 1:
