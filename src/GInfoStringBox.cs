@@ -152,11 +152,11 @@ public class GInfoStringBox
 	}
 
 
-	public void SetImage(Texture m_kImage, Rect rcRender, float fDurationTime, GProcessTimeWorkSys.Callback_WorkFunc kFunc)
+	public void SetImage(Texture kImage, Rect rcRender, float fDurationTime, GProcessTimeWorkSys.Callback_WorkFunc kFunc)
 	{
 		m_eRenderType	= eRenderType.eRender_Texture;
 		m_bSetup		= true;
-		m_texImage		= m_kImage;
+		m_texImage		= kImage;
 		m_rcImage		= rcRender;
 		m_kWorkFunc		= kFunc;
 		m_fDurationTime = Time.time + fDurationTime;
@@ -172,7 +172,7 @@ public class GInfoStringBox
 	/// Image and text each get their own rectangle; the image is drawn first so the text appears
 	/// above it.
 	/// </summary>
-	public void SetMixRender(string kStr, Rect rcRenderStr, Texture m_kImage, Rect rcRenderImg, 
+	public void SetMixRender(string kStr, Rect rcRenderStr, Texture kImage, Rect rcRenderImg, 
 		float fDurationTime, bool bDrawPanel, GProcessTimeWorkSys.Callback_WorkFunc kFunc)
 	{
 		m_eRenderType	= eRenderType.eRender_Mix;
@@ -180,7 +180,7 @@ public class GInfoStringBox
 		m_bDrawPanel	= bDrawPanel;
 		m_strInfoStr	= kStr;
 
-		m_texImage		= m_kImage;
+		m_texImage		= kImage;
 		m_strInfoRC		= rcRenderStr;
 		m_rcImage		= rcRenderImg;
 		m_kWorkFunc		= kFunc;
