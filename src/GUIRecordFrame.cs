@@ -263,17 +263,17 @@ public class GUIRecordFrame : GBaseGUIFrame
 	
 	private void SetScoreBox()
 	{
-		string kstrTemp = string.Format("{0:N0}", GGamePlaySystem.ms_Inst.m_lRecordScore);															
+		string strResult = string.Format("{0:N0}", GGamePlaySystem.ms_Inst.m_lRecordScore);															
 		m_kResultStrBox1.m_strInfoRC.Set(25,361,430,55);
-		m_kResultStrBox1.SetString( kstrTemp, 1.0f, false);
+		m_kResultStrBox1.SetString( strResult, 1.0f, false);
 	}
 	
 	private void SetStageBox()
 	{
 		// The stage total is fixed at 100, so a record stage of 12 shows "12 / 100".
-		string kstrTemp = string.Format("{0:d} / {1:d}", GGamePlaySystem.ms_Inst.m_iRecordStage, GBlockManager.eMaxStage);
+		string strResult = string.Format("{0:d} / {1:d}", GGamePlaySystem.ms_Inst.m_iRecordStage, GBlockManager.eMaxStage);
 		m_kResultStrBox2.m_strInfoRC.Set(25,471,430,55);
-		m_kResultStrBox2.SetString( kstrTemp, 1.0f, false);
+		m_kResultStrBox2.SetString( strResult, 1.0f, false);
 	}
 	
 }
