@@ -126,12 +126,12 @@ public class GGameNumberEffectComp : GBaseEffectDataSetComp
     }
 
     // Number의 Active
-    public void SetSpriteAtive(bool b)
+    public void SetSpriteAtive(bool bActive)
     {
         // Toggles the template objects, not the printed copies.
         foreach (GameObject kWGo in m_akNumberSprite)
         {
-            kWGo.SetActive(b);
+            kWGo.SetActive(bActive);
         }
     }
 }
