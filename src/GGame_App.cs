@@ -214,10 +214,6 @@ public class GGame_App : GBaseLoadSysComp
 
 	}
 	
-	/*-----------------------------------------------------------------------------------------
-	 * [FIX-2]
-	-----------------------------------------------------------------------------------------*/
-
 	void OnLevelWasLoaded(int level)
 	{
 		Callback_LoadingComplete();
@@ -239,7 +235,7 @@ public class GGame_App : GBaseLoadSysComp
 	
 	
 	/*
-	 * [FIX-3] 프레임의 변화를 처리하는 부분.
+	 * 프레임의 변화를 처리하는 부분.
 	*/
 	void ChangeFrame(GCommonDefine.eGAME_FRAME eNewFrm)
 	{
@@ -309,7 +305,7 @@ public class GGame_App : GBaseLoadSysComp
 	}
 	
 	/*
-	[FIX-4] 로딩이 완료 되었다.
+	로딩이 완료 되었다.
 	*/
 	public void Callback_LoadingComplete()
 	{
