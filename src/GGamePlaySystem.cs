@@ -246,7 +246,7 @@ public class GGamePlaySystem
 
     public int              m_iMaxMonsterKill            ;
     public int              m_iMonsterKill               ;
-    public int              m_lTotalMonsterKill           ;
+    public int              m_iTotalMonsterKill           ;
 
     public int              m_iRank;//추가전투력(일종의 보너스 전투력)
 
@@ -345,7 +345,7 @@ public class GGamePlaySystem
         m_iMaxMonsterKill = 1 ;
         m_lTotalScore = 0 ;
         m_iMonsterKill = 0 ;
-        m_lTotalMonsterKill = 0 ;
+        m_iTotalMonsterKill = 0 ;
         m_iRank = 0 ;
         // Adding zero only applies the cap; the timer has already been set to the maximum on the
         // line above.
@@ -357,7 +357,7 @@ public class GGamePlaySystem
                                             null );
         // Stage banner spans the full screen width at a fixed 320 px from the top with 80 px
         // height.
-        m_kGameStageBox.m_strInfoRC.Set( 0, 320, (float)Screen.width, 80f );
+        m_kGameStageBox.m_strInfoRC.Set( 0, 320, Screen.width, 80f );
     }
 
     public void SetGameStartType( GameStartType eGameType )
@@ -439,9 +439,9 @@ public class GGamePlaySystem
 	{
 		// Unlike CheckMaxStage and CheckMaxScore, this also overwrites the record when it returns
 		// true.
-		if(m_lTotalMonsterKill >m_lRecordKill )
+		if(m_iTotalMonsterKill >m_lRecordKill )
 		{
-			m_lRecordKill = m_lTotalMonsterKill;
+			m_lRecordKill = m_iTotalMonsterKill;
 			return true ;
 		}
 
@@ -509,7 +509,7 @@ public class GGamePlaySystem
         GGame_App.ms_Inst.m_kGameMusic.NowStopMusic();
         // 100 is written as the record stage for a full clear and is also sent as the stage-100
         // achievement.
-        m_iRecordStage = 100 ;                          // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
+        m_iRecordStage = GBlockManager.eMaxStage ;      // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
         m_lRecordCoin = m_lCoin ;                      // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
         m_lRecordScore = m_lTotalScore ;                // 모두 클리어 하였을때 배정..( 이유는 죽기 전에 데이터를 확보해야 하기 때문에..)
 
@@ -518,7 +518,7 @@ public class GGamePlaySystem
         m_kClearGameStringBox.SetImage( GDataLinkSys.ms_Inst.akGuiTexture[1], new Rect( 0, 0, 480, 800 ), 
                                         8f, new GProcessTimeWorkSys.Callback_WorkFunc( this.GoResultFrame ) );
         GDataLinkSys.ms_Inst.PlayGuiSound( (int)GDataLinkSys.GUISOUND.eCheerSound );
-        UpdateChallengeToServer( 100 );
+        UpdateChallengeToServer( GBlockManager.eMaxStage );
         m_kPlayDateTime.Stop();
     }
 
@@ -542,7 +542,7 @@ public class GGamePlaySystem
 
             // Entering the last 16 seconds starts the warning sound once. The danger level acts as
             // a latch so the sound is not restarted every frame.
-            if ( m_fCanPlayTime < 16f && GBlockManager.ms_Inst.m_iOutsideDangerLevel == 0 )
+            if ( m_fCanPlayTime < GBlockManager.eDangerGameTime && GBlockManager.ms_Inst.m_iOutsideDangerLevel == 0 )
             {
                 GBlockManager.ms_Inst.m_iOutsideDangerLevel = 1 ;
                 GBlockManager.ms_Inst.PlayGameOverCountSound();
@@ -550,7 +550,7 @@ public class GGamePlaySystem
 
             // Time bonuses can lift the timer back above 16 s; this clears the latch and stops the
             // warning.
-            if ( m_fCanPlayTime >= 16f && GBlockManager.ms_Inst.m_iOutsideDangerLevel >= 1 )
+            if ( m_fCanPlayTime >= GBlockManager.eDangerGameTime && GBlockManager.ms_Inst.m_iOutsideDangerLevel >= 1 )
             {
                 GBlockManager.ms_Inst.m_iOutsideDangerLevel = 0 ;
                 GBlockManager.ms_Inst.StopGameOverCountSound();
@@ -605,7 +605,7 @@ public class GGamePlaySystem
         float fLevelDurRate = 1f ;
         // Only the first six enum values are scaled by player level. With a level rate of 0.4, a
         // PlayA block gives 10 × 0.7 = 7 points.
-        if ( (int)eBlockType < 6 )
+        if ( (int)eBlockType < (int)GBlockManager.eBlockType.eType_P1000 )
         {
             fLevelDurRate = 0.5f + ( 0.5f * GPlayerLevelMgr.ms_Inst.m_fLevelRate );
             lNewScore = (long)( (float)lNewScore * fLevelDurRate );
@@ -636,7 +636,7 @@ public class GGamePlaySystem
 
         // Integer division by 3. For example, 10 blocks give 3 × 0.97 = 2.91 s, still capped at 90
         // s.
-        AddPlayTime( ( (int)( iexpBlockCount / 3) ) * 0.97f );
+        AddPlayTime( ( iexpBlockCount / 3 ) * 0.97f );
 
         if ( iexpBlockCount >= 10 )
         {
@@ -660,7 +660,7 @@ public class GGamePlaySystem
         // example, 10 blocks give (long)(3 × 1.1) = 3 coins.
         if ( UnityEngine.Random.Range( 0, 2 ) % 10 == 0 || iexpBlockCount >= 10 )
         {
-            m_lGainCoin = (long)( (int)(iexpBlockCount / 3) * 1.1f );
+            m_lGainCoin = (long)( (iexpBlockCount / 3) * 1.1f );
         }
         if ( m_lGainCoin > 0 )
         {

@@ -108,19 +108,19 @@ class GPlayerLevelMgr
 
             // The cubic part gives about 30 at level 1. From the level where x cubed plus 0.1
             // reaches 1, it stays at 300.
-            float temp0 = (float)(floatSubX * ulhalf);	/// x3 + 0.1 그래프 참조
+            float floatSubXExp = (float)(floatSubX * ulhalf);	/// x3 + 0.1 그래프 참조
             // The linear part is truncated to a whole number before it is added. At level 1 it is
             // 1/70 * 3000 = 42.857, which becomes 42, so the total is 72.
-            float temp1 = (float)(ulong)(floatBonus * (ulhalf * 10));	/// y = x 그래프 참조
-            float temp2 = temp0 + temp1;
+            float floatBonusExp = (float)(ulong)(floatBonus * (ulhalf * 10));	/// y = x 그래프 참조
+            float floatSumExp = floatSubXExp + floatBonusExp;
 
-            ulExpValue = (ulong)temp2;	/// 필요한 경험치
+            ulExpValue = (ulong)floatSumExp;	/// 필요한 경험치
 
             if (i > 1)
             {
                 // Each entry is cumulative: the level's own amount is added to the previous total.
                 // Level 1 adds 72 and level 70 adds 3300.
-                m_kLevelTable[i] = ulExpValue + (ulong)m_kLevelTable[(ulong)(i - 1)];	/// 다음 레벨에 도달하기 위한 누적 필요 경험치 
+                m_kLevelTable[i] = ulExpValue + (ulong)m_kLevelTable[i - 1];	/// 다음 레벨에 도달하기 위한 누적 필요 경험치 
             }
             else
             {
@@ -165,7 +165,7 @@ class GPlayerLevelMgr
             m_IsMaxLevel = true;	/// 최대 레벨 달성 유무
             m_fLevelRate = 1;		/// 전체 레벨 비율 = (현재 레벨 / 70) 
             m_fExpRate = 1;		/// 현재레벨에서 다음레벨까지의 경험치 비율
-            m_iCurrentLevel = (int)eMaxLevel; /// 현재 레벨 =  (int)70
+            m_iCurrentLevel = eMaxLevel; /// 현재 레벨 =  (int)70
             m_ulCurrentExpPoint = (ulong)m_kLevelTable[(ulong)eMaxLevel];	/// 경험치는 m_kLevelTable[ulong키값 70]
             return;
         }
